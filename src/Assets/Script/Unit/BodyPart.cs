@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BodyPart : MonoBehaviour {
+
+    public float CurrentHP;
+
+    public float DestroyEffectScale = 1;
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BuildTab : MonoBehaviour {
+
+    public int BuildTabIconToggleGroup = 2;
+
+    public void OnToggle()
+    {
+    }
+
+}
