@@ -1,5 +1,4 @@
 using UnityEngine;
-using Belletix_02;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Belletix_02;
 
 public abstract class Weapons : MonoBehaviour {
 	// 공격 목표 부품을 찾는 유닛 정보
