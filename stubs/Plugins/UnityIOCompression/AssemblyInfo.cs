@@ -1,0 +1,3 @@
+// The first commit's src/unity_IO_compression/CopyEncoder.cs (built into the game's assembly) uses the
+// library-internal DeflateInput and OutputBuffer.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("StarRaid")]
