@@ -31,7 +31,7 @@ public class DefaultGameModule : MonoBehaviour {
 
     public ShipRangeCircleRow GetShipRangeData(string objectName)
     {
-        return GetComponent<ShipRangeCircle>().GetRow(objectName);
+        return GetComponent<GoogleFu.ShipRangeCircle>().GetRow(objectName);
     }
 
     public UnitListRow GetUnitData(string objectName)

@@ -38,7 +38,7 @@ public class RepairInfo : AttackInfo
 		List<Transform> CurrentUnitList = null;
 
 		// 시전자가 플레이어 기지의 경우
-		if (unit.unitValue.Side == UnitValue.TeamSide.MINE || unit.unitValue.Side == UnitValue.TeamSide.ALLIANCE)
+		if (unit.unitValue.Side == UnitValue.TeamSide.PLAYER || unit.unitValue.Side == UnitValue.TeamSide.ALLIANCE)
 		{
 			CurrentUnitList = GameManager.PlayerUnitList;
 		}

@@ -125,7 +125,7 @@ public class Unit : MonoBehaviour {
 	 * 기본 Start. Player 함선일 경우 PlayerInfo 에 자신을 player ship 으로 등록한다.
 	 */
 	public virtual void Start() {
-		if(unitValue.Side == UnitValue.Organization.FRIEND && unitValue.IsSceneOnly == false && (unitValue.Grade & (UnitValue.ShipGrade.SHIP | UnitValue.ShipGrade.LAUNCHVEHICLE | UnitValue.ShipGrade.PLATFORM)) > 0) {
+		if(unitValue.Side == UnitValue.TeamSide.PLAYER && unitValue.IsSceneOnly == false && (unitValue.Grade & (UnitValue.ShipGrade.SHIPS | UnitValue.ShipGrade.LAUNCHVEHICLE | UnitValue.ShipGrade.PLATFORM)) > 0) {
 			PlayerInfo.Instance.addPlayerUnit(this.transform);
 		}
 		
@@ -474,7 +474,7 @@ public class Unit : MonoBehaviour {
 		Vector3 fPosition = worldPos;
 		fPosition.z = 0;
 		
-		if(unitValue.SkillList[CurrentSkillIndex].Index == SkillIndex.TorpedoLauncher) {
+		if(unitValue.SkillList[CurrentSkillIndex].Index == SkillIndex.Torpedo) {
 			unitValue.SkillList[CurrentSkillIndex].torpedoLauncher(fPosition, this.unitValue);
 			GameObject.Instantiate(Refs.Instance.SkillPoint, fPosition, Quaternion.identity);
 		}

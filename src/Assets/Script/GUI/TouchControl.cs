@@ -103,7 +103,7 @@ public class TouchControl : MonoBehaviour {
         int mask = 1 << 8;
         if(Physics.Raycast(ray, out hit, 100, mask) && hit.collider.transform != transform) {
             UnitValue tVal = hit.collider.transform.GetComponent<UnitValue>();
-            if(tVal != null && tVal.Side == UnitValue.Sides.TRADE_UNION && tVal.Grade == UnitValue.ShipGrade.FLAG_SHIP) {
+            if(tVal != null && tVal.Side == UnitValue.TeamSide.PLAYER && tVal.Grade == UnitValue.ShipGrade.FLAG_SHIP) {
                 mTargetCirclePos = tVal.transform.position;
                 mTargetCirclePos.z = 0.2f;
                 mTargetCircleScript.MoveTo = mTargetCirclePos;

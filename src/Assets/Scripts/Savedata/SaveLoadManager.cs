@@ -348,7 +348,7 @@ public class SaveLoadManager : MonoBehaviour
             return;
         }
 
-        Instance.mSaveData.SherRayn += amount;
+        Instance.mSaveData.SherRayn -= amount;
         if (Instance.mSaveData.SherRayn < 0)
         {
             Instance.mSaveData.SherRayn = 0;
@@ -363,7 +363,7 @@ public class SaveLoadManager : MonoBehaviour
         {
             return;
         }
-        Instance.mSaveData.TechnicalPoint += amount;
+        Instance.mSaveData.TechnicalPoint -= amount;
         if (Instance.mSaveData.TechnicalPoint < 0)
         {
             Instance.mSaveData.TechnicalPoint = 0;
@@ -405,7 +405,7 @@ public class SaveLoadManager : MonoBehaviour
             case MoneyKind.Sherrayn:
                 SaveLoadManager.consumeSherRayn(value);
                 break;
-            case MoneyKind.TP:
+            case MoneyKind.TechnicalPoint:
                 SaveLoadManager.consumeTechnicalPoint(value);
                 break;
             default:

@@ -68,7 +68,7 @@ public class RepairBeam : Weapons
         HealthRateList.Clear();
 
         List<Transform> teamUnitList;
-        if (unit.unitValue.Side == UnitValue.TeamSide.USER ||
+        if (unit.unitValue.Side == UnitValue.TeamSide.PLAYER ||
             unit.unitValue.Side == UnitValue.TeamSide.ALLIANCE)
         {
             teamUnitList = GameManager.PlayerUnitList;

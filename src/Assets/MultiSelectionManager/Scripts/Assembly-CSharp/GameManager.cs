@@ -354,7 +354,7 @@ public class GameManager : MonoBehaviour
 					
 					searching.setIsExposed(searching.Info.IsExposed);
 					if(searching.Info.IsExposed
-						&& (searching.Info.Grade & (SearchInfo.GradeFlag.WAVE|SearchInfo.GradeFlag.WARP|SearchInfo.GradeFlag.OTHER)) > 0)
+						&& (searching.Info.Grade & UnitValue.ShipGrade.SHIPS) > 0)
 					{
 						EnemyExposedSearchList.Add(searching);
 					}
@@ -461,7 +461,7 @@ public class GameManager : MonoBehaviour
 		EnemySearchList.Add(unit.GetComponent<Searching>());
 		UnitCount ++;
 		
-		if((unitValue.Grade & (SearchInfo.GradeFlag.WAVE | SearchInfo.GradeFlag.MACHINE | SearchInfo.GradeFlag.PLATFORM )) > 0
+		if((unitValue.Grade & UnitValue.ShipGrade.SHIP_AND_PLATFORM) > 0
 		 && EnemyMainAI.MainAI != null
 		 && unitValue.UnitName.CompareTo("EGG") != 0)
 		{

@@ -71,7 +71,7 @@ public class Parts : MonoBehaviour
 
     public bool isBuyed()
     {
-        string[] array = SaveLoadManager.getPartsSetInfo(getUniqueID());
+        string array = SaveLoadManager.getPartsSetInfo(getUniqueID());
         if (array.Length > 1) return true;
         return false;
     }

@@ -32,6 +32,7 @@ public class UnitRecover : MonoBehaviour {
 	public static void addRecoverWaitUnit( UnitValue unitValue ){
 		WaitUnitInfo info = new WaitUnitInfo();
 		info.UnitName = unitValue.UnitName;
+		info.TargetUnitValue = unitValue;
 		info.UniqueId = unitValue.UniqueId;
 		if( unitValue.ParentUniqueId.Length>5 ) {
 			info.ParentUniqueId = unitValue.ParentUniqueId;

@@ -1,0 +1,52 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+namespace GoogleFu
+{
+	[System.Serializable]
+	public class FighterControlRow
+	{
+		public float _ATTACKRANGE;
+		public int _FIGHTERCONTROLMAXCOUNT;
+		public float _COMMANDFREQUENCYTIME;
+		public float _FIGHTERPREPAIRTIME;
+		public string _FIREBONE;
+		public string _FIGHTERUNIT;
+		public bool _DONOTUSEAUTOTARGET;
+		public FighterControlRow(string __ATTACKRANGE, string __FIGHTERCONTROLMAXCOUNT, string __COMMANDFREQUENCYTIME, string __FIGHTERPREPAIRTIME, string __FIREBONE, string __FIGHTERUNIT, string __DONOTUSEAUTOTARGET){
+			float tmp_ATTACKRANGE;
+			if(float.TryParse(__ATTACKRANGE, out tmp_ATTACKRANGE))
+				_ATTACKRANGE = tmp_ATTACKRANGE;
+			else
+				_ATTACKRANGE = 0.0f;
+
+			int tmp_FIGHTERCONTROLMAXCOUNT;
+			if(int.TryParse(__FIGHTERCONTROLMAXCOUNT, out tmp_FIGHTERCONTROLMAXCOUNT))
+				_FIGHTERCONTROLMAXCOUNT = tmp_FIGHTERCONTROLMAXCOUNT;
+			else
+				_FIGHTERCONTROLMAXCOUNT = 0;
+
+			float tmp_COMMANDFREQUENCYTIME;
+			if(float.TryParse(__COMMANDFREQUENCYTIME, out tmp_COMMANDFREQUENCYTIME))
+				_COMMANDFREQUENCYTIME = tmp_COMMANDFREQUENCYTIME;
+			else
+				_COMMANDFREQUENCYTIME = 0.0f;
+
+			float tmp_FIGHTERPREPAIRTIME;
+			if(float.TryParse(__FIGHTERPREPAIRTIME, out tmp_FIGHTERPREPAIRTIME))
+				_FIGHTERPREPAIRTIME = tmp_FIGHTERPREPAIRTIME;
+			else
+				_FIGHTERPREPAIRTIME = 0.0f;
+
+			_FIREBONE = __FIREBONE;
+			_FIGHTERUNIT = __FIGHTERUNIT;
+			bool tmp_DONOTUSEAUTOTARGET;
+			if(bool.TryParse(__DONOTUSEAUTOTARGET, out tmp_DONOTUSEAUTOTARGET))
+				_DONOTUSEAUTOTARGET = tmp_DONOTUSEAUTOTARGET;
+			else
+				_DONOTUSEAUTOTARGET = false;
+
+		}
+	}
+}

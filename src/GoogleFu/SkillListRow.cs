@@ -1,0 +1,109 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+namespace GoogleFu
+{
+	[System.Serializable]
+	public class SkillListRow
+	{
+		public int _INDEX;
+		public int _METHOD;
+		public float _CONSUMEENERGYAMOUNT;
+		public float _CONSUMERESOURCEAMOUNT;
+		public float _INITDELAY;
+		public int _MAXCHARGINGCOUNT;
+		public float _RECHARGINGPERTICK;
+		public float _CONSUMECHARGINGCOUNT;
+		public float _CURRENTDELAY;
+		public float _CURRENTCHARGINGCOUNT;
+		public string _LAUNCHVEHICLEPREFAB;
+		public string _LAUNCHPOINTBONELIST;
+		public string _TARGETANIMATOR;
+		public string _TRIGGERNAME;
+		public bool _PRESSINGACTIVE;
+		public string _DEFAULTSPRITENAME;
+		public string _ONSPRITENAME;
+		public float _WARPRANGERADIUS;
+		public SkillListRow(string __INDEX, string __METHOD, string __CONSUMEENERGYAMOUNT, string __CONSUMERESOURCEAMOUNT, string __INITDELAY, string __MAXCHARGINGCOUNT, string __RECHARGINGPERTICK, string __CONSUMECHARGINGCOUNT, string __CURRENTDELAY, string __CURRENTCHARGINGCOUNT, string __LAUNCHVEHICLEPREFAB, string __LAUNCHPOINTBONELIST, string __TARGETANIMATOR, string __TRIGGERNAME, string __PRESSINGACTIVE, string __DEFAULTSPRITENAME, string __ONSPRITENAME, string __WARPRANGERADIUS){
+			int tmp_INDEX;
+			if(int.TryParse(__INDEX, out tmp_INDEX))
+				_INDEX = tmp_INDEX;
+			else
+				_INDEX = 0;
+
+			int tmp_METHOD;
+			if(int.TryParse(__METHOD, out tmp_METHOD))
+				_METHOD = tmp_METHOD;
+			else
+				_METHOD = 0;
+
+			float tmp_CONSUMEENERGYAMOUNT;
+			if(float.TryParse(__CONSUMEENERGYAMOUNT, out tmp_CONSUMEENERGYAMOUNT))
+				_CONSUMEENERGYAMOUNT = tmp_CONSUMEENERGYAMOUNT;
+			else
+				_CONSUMEENERGYAMOUNT = 0.0f;
+
+			float tmp_CONSUMERESOURCEAMOUNT;
+			if(float.TryParse(__CONSUMERESOURCEAMOUNT, out tmp_CONSUMERESOURCEAMOUNT))
+				_CONSUMERESOURCEAMOUNT = tmp_CONSUMERESOURCEAMOUNT;
+			else
+				_CONSUMERESOURCEAMOUNT = 0.0f;
+
+			float tmp_INITDELAY;
+			if(float.TryParse(__INITDELAY, out tmp_INITDELAY))
+				_INITDELAY = tmp_INITDELAY;
+			else
+				_INITDELAY = 0.0f;
+
+			int tmp_MAXCHARGINGCOUNT;
+			if(int.TryParse(__MAXCHARGINGCOUNT, out tmp_MAXCHARGINGCOUNT))
+				_MAXCHARGINGCOUNT = tmp_MAXCHARGINGCOUNT;
+			else
+				_MAXCHARGINGCOUNT = 0;
+
+			float tmp_RECHARGINGPERTICK;
+			if(float.TryParse(__RECHARGINGPERTICK, out tmp_RECHARGINGPERTICK))
+				_RECHARGINGPERTICK = tmp_RECHARGINGPERTICK;
+			else
+				_RECHARGINGPERTICK = 0.0f;
+
+			float tmp_CONSUMECHARGINGCOUNT;
+			if(float.TryParse(__CONSUMECHARGINGCOUNT, out tmp_CONSUMECHARGINGCOUNT))
+				_CONSUMECHARGINGCOUNT = tmp_CONSUMECHARGINGCOUNT;
+			else
+				_CONSUMECHARGINGCOUNT = 0.0f;
+
+			float tmp_CURRENTDELAY;
+			if(float.TryParse(__CURRENTDELAY, out tmp_CURRENTDELAY))
+				_CURRENTDELAY = tmp_CURRENTDELAY;
+			else
+				_CURRENTDELAY = 0.0f;
+
+			float tmp_CURRENTCHARGINGCOUNT;
+			if(float.TryParse(__CURRENTCHARGINGCOUNT, out tmp_CURRENTCHARGINGCOUNT))
+				_CURRENTCHARGINGCOUNT = tmp_CURRENTCHARGINGCOUNT;
+			else
+				_CURRENTCHARGINGCOUNT = 0.0f;
+
+			_LAUNCHVEHICLEPREFAB = __LAUNCHVEHICLEPREFAB;
+			_LAUNCHPOINTBONELIST = __LAUNCHPOINTBONELIST;
+			_TARGETANIMATOR = __TARGETANIMATOR;
+			_TRIGGERNAME = __TRIGGERNAME;
+			bool tmp_PRESSINGACTIVE;
+			if(bool.TryParse(__PRESSINGACTIVE, out tmp_PRESSINGACTIVE))
+				_PRESSINGACTIVE = tmp_PRESSINGACTIVE;
+			else
+				_PRESSINGACTIVE = false;
+
+			_DEFAULTSPRITENAME = __DEFAULTSPRITENAME;
+			_ONSPRITENAME = __ONSPRITENAME;
+			float tmp_WARPRANGERADIUS;
+			if(float.TryParse(__WARPRANGERADIUS, out tmp_WARPRANGERADIUS))
+				_WARPRANGERADIUS = tmp_WARPRANGERADIUS;
+			else
+				_WARPRANGERADIUS = 0.0f;
+
+		}
+	}
+}
