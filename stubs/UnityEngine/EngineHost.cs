@@ -428,7 +428,11 @@ namespace UnityEngine
 
 		static void Report(Exception e, object target, string where)
 		{
-			Console.Error.WriteLine(e.GetType().Name + " in " + target.GetType().Name + "." + where + ": " + e.Message + "\n" + e.StackTrace);
+			List<string> lines = new List<string>();
+			foreach (string line in (e.StackTrace ?? "").Split('\n'))
+				if (!line.Contains("System.Reflection.") && !line.Contains("InvokeStub_"))
+					lines.Add(line.TrimEnd());
+			Console.Error.WriteLine(e.GetType().Name + " in " + target.GetType().Name + "." + where + ": " + e.Message + "\n" + string.Join("\n", lines));
 		}
 
 		// SendMessage: the method of that name taking the value (or nothing); true when one was called.
