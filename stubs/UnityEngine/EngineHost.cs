@@ -2,6 +2,13 @@
 // EngineHost, the stand-in-only entry point for the host (a test or the example program). It keeps the
 // one static world: the objects, the component lifecycle called by name, coroutines, the frame loop,
 // deferred destruction and Instantiate's cloning.
+//
+// For the host: EngineHost.Reset() first in every test. Objects made with new GameObject(..) are live:
+// AddComponent runs Awake and OnEnable at once (on an active object), Start comes at the next Step, in
+// the order the components were added. A prefab is EngineHost.CreatePrefab(name): parent its children
+// to it (child.transform.parent = prefab.transform) before adding their components, so nothing of it
+// runs; Instantiate(prefab) then gives the live copy. Step(n) runs n frames of 0.02 s; Run(seconds)
+// the frames of that time. A destroyed object compares equal to null after the frame's end.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
