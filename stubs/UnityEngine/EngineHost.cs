@@ -28,7 +28,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, double>> sPendingDestroy = new List<KeyValuePair<Object, double>>();
 		static long sSteps;
 		static long sPhase;
-		static long sUpdatePhase;
+		static long sStepPhase;
 		static long sFixedCoroutinePhase;
 
 		const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -96,7 +96,7 @@ namespace UnityEngine
 		{
 			sSteps++;
 			Time.sTime = sSteps * 0.02;
-			sPhase++;
+			sStepPhase = ++sPhase;
 			RunStarts();
 			foreach (MonoBehaviour mb in Snapshot())
 				if (IsRunning(mb) && mb.mStarted)
@@ -105,7 +105,7 @@ namespace UnityEngine
 			ResumeCoroutines(true);
 			sPhase++;
 			RunStarts();
-			sUpdatePhase = ++sPhase;
+			sPhase++;
 			foreach (MonoBehaviour mb in Snapshot())
 				if (IsRunning(mb) && mb.mStarted)
 					Call(mb, "Update");
@@ -520,11 +520,11 @@ namespace UnityEngine
 				if (fixedPhase)
 					due = co.mWaitKind == WaitFixed && co.mWaitSetPhase < sFixedCoroutinePhase;
 				else if (co.mWaitKind == WaitNull)
-					due = co.mWaitSetPhase < sUpdatePhase;
+					due = co.mWaitSetPhase < sStepPhase;
 				else if (co.mWaitKind == WaitSeconds)
-					due = co.mWaitSetPhase < sUpdatePhase && Time.sTime + 1e-6 >= co.mWaitUntil;
+					due = co.mWaitSetPhase < sStepPhase && Time.sTime + 1e-6 >= co.mWaitUntil;
 				else if (co.mWaitKind == WaitCoroutine)
-					due = co.mWaitSetPhase < sUpdatePhase && co.mWaitFor.mDone;
+					due = co.mWaitSetPhase < sStepPhase && co.mWaitFor.mDone;
 				else
 					due = false;
 				if (due)
