@@ -1,0 +1,4 @@
+// Plain stand-in for NGUI's UISprite: a widget keeping its colour, size and fill; draws nothing.
+public class UISprite : UIBasicSprite
+{
+}
