@@ -25,7 +25,7 @@ public class MultiSelection {
 	}
 
 	/// <summary>
-	/// rect 안의 플레이어 함선을 선택한다. unitName 이 있으면 그 이름의 함선만.
+	/// rect 안의 조종 가능한(TouchControl 이 있는) 플레이어 함선을 선택한다. unitName 이 있으면 그 이름의 함선만.
 	/// </summary>
 	public static void setSelect(Rect rect, string unitName)
 	{
@@ -38,7 +38,7 @@ public class MultiSelection {
 				continue;
 			}
 			UnitValue unitValue = unit.GetComponent<UnitValue>();
-			if(unitValue == null || unitValue.Side != UnitValue.TeamSide.PLAYER || !unitValue.IsShip)
+			if(unitValue == null || !unitValue.IsShip)
 			{
 				continue;
 			}
