@@ -82,9 +82,14 @@ public class Movement : MonoBehaviour
 
         float wantSpeed = MoveSpeed + MoveSpeedAdd;
         if (!isNonStop) {
-            //목적지가 옆이나 뒤에 있으면 줄이거나 멈추고 먼저 회전한다
+            //목적지가 뒤에 있으면 멈추고 먼저 회전하고, 옆에 있으면 목적지로 돌아 들어갈 수 있는 속도까지 줄인다
+            //(회전 반경 속도/회전속도 가 목적지를 지나는 원의 반지름 거리/(2 sin 각도차) 이하)
             float gap = Mathf.Abs(deltaAngle(TowardAngle, targetAngle));
-            wantSpeed = (gap < 90) ? wantSpeed * Mathf.Cos(gap * Mathf.Deg2Rad) : 0;
+            if (gap >= 90) {
+                wantSpeed = 0;
+            } else if (gap > 0) {
+                wantSpeed = Mathf.Min(wantSpeed, (RotateSpeed + RotateSpeedAdd) * distance / (2 * Mathf.Sin(gap * Mathf.Deg2Rad)));
+            }
             //감속해서 목적지에 멈출 수 있는 속도를 넘지 않는다
             if (deceleration > 0) {
                 wantSpeed = Mathf.Min(wantSpeed, Mathf.Sqrt(2 * deceleration * distance));
