@@ -113,11 +113,11 @@ public class UnitSkillLayout : MonoBehaviour
 			return;
 		}
 
-		if(mUnit.CurrentSkillIndex >= 0 
-			&& mUnit.CurrentSkillIndex < mUnit.unitValue.SkillList.Count 
-			&& mUnit.CurrentSkillIndex < SkillButtonList.Count)
+		if(mUnit.selectedSkillButton != null 
+			&& mUnit.CurrentSkillIndex >= 0 
+			&& mUnit.CurrentSkillIndex < mUnit.unitValue.SkillList.Count)
 		{
-			setButtonSprite(SkillButtonList[mUnit.CurrentSkillIndex], mUnit.unitValue.SkillList[mUnit.CurrentSkillIndex].DefaultSpriteName);
+			setButtonSprite(mUnit.selectedSkillButton, mUnit.unitValue.SkillList[mUnit.CurrentSkillIndex].DefaultSpriteName);
 		}
 
 		mUnit.CurrentSkillIndex = -1;

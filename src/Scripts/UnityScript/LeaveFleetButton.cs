@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 함대에 속한 함선을 선택하면 그 함선을 따라다니며 보이는 버튼.
-/// 누르면 함선이 함대(기함)에서 이탈하여 그 자리에 멈춘다.
+/// 누르면 함선이 함대(기함)에서 이탈한다.
 /// </summary>
 public class LeaveFleetButton : MonoBehaviour
 {
@@ -62,8 +62,6 @@ public class LeaveFleetButton : MonoBehaviour
 					unit.ShowSpeechBubble("LEAVING_TO_FLAGSHIP");
 					unit.unitValue.ParentUniqueId = string.Empty;
 					parentShip.removeUnderCommandUnit(mTargetUnit);
-					unit.destination.TargetObject = null;
-					unit.destination.TargetPos = mTargetUnit.position;
 				}
 			}
 		}
