@@ -616,7 +616,7 @@ public class UnitValue : MonoBehaviour
             {
                 var type = field.FieldType;
 
-                if (type.IsValueType && !type.IsEnum || type == typeof(string))
+                if (type.IsValueType && !type.IsEnum || type == typeof(string) || field.Name == "CanAttackTarget")
                 {
                     var nameOfField = "_" + field.Name.ToUpper();
                     var dataField = dataObjectType.GetField(nameOfField);
@@ -627,7 +627,7 @@ public class UnitValue : MonoBehaviour
 
                         if (nameOfField.CompareTo("_CANATTACKTARGET") == 0)
                         {
-                            value = getCanAttackTargetByString(value.ToString());
+                            value = Enum.ToObject(type, getCanAttackTargetByString(value.ToString()));
                         }
 
                         field.SetValue(curretObject, Convert.ChangeType(value, type));
