@@ -70,6 +70,8 @@ public class Movement : MonoBehaviour
         //도착 : 정지 후 지정된 각도로 회전
         if (!isNonStop && distance <= mDestination.DistanceTolerance) {
             mSpeed = 0;
+            //목적지에 맞춘다 (Destination.isArrival 은 거리가 0 일 때 새 목적지로 다시 잰다)
+            transform.position = new Vector3(targetPos.x, targetPos.y, position.z);
             if (mDestination.UseLookAngle) {
                 rotateTo(mDestination.LookAngle, rotateDelta);
             }
