@@ -19,6 +19,7 @@ public static class BattleScene
 	public const string RepairShip = "PlayerRepairShip";
 	public const string Raider = "EnemyRaider";
 	public const string Cruiser = "EnemyCruiser";
+	public const string Platform = "EnemyPlatform";         // an enemy platform (the enemy AI builds and gathers near it)
 	public const string Missile = "PlayerMissile";         // the missile ship's launch vehicle
 
 	// Rows of the game's own fixed tables (their row names are the game's; the example fills the first).
@@ -99,6 +100,7 @@ public static class BattleScene
 		Template(RepairShip, 1.0f, "repair");
 		Template(Raider, 1.0f, "gun");
 		Template(Cruiser, 1.6f, "gun", "laser");
+		Template(Platform, 2.0f);
 
 		EngineHost.Step();
 		return Managers;
@@ -111,11 +113,17 @@ public static class BattleScene
 		return unit.GetComponent<UnitValue>();
 	}
 
+	// The prefab template of that row (what a spawner or a spawn rate names).
+	public static GameObject Prefab(string rowName)
+	{
+		return sTemplates[rowName];
+	}
+
 	// The example's data, one AddRowGeneric per row as the sheets give them.
 	static void FillTables(GameObject module)
 	{
 		UnitList units = module.AddComponent<UnitList>();
-		units.rowNames = new string[] { Flagship, Gunship, LaserShip, MissileShip, RepairShip, Raider, Cruiser, Missile };
+		units.rowNames = new string[] { Flagship, Gunship, LaserShip, MissileShip, RepairShip, Raider, Cruiser, Missile, Platform };
 		//                  name         grade             side hp   shield def seek speed control  normal     laser      launcher    proximity     repair
 		units.AddRowGeneric(UnitRow(Flagship, "FLAG_SHIP", 0, 400, 100, 2, 7, 0.8f, 0, "FlagGun", "", "", "", ""));
 		units.AddRowGeneric(UnitRow(Gunship, "STANDARD_SHIP", 0, 120, 0, 1, 6, 1.5f, 2, "Cannon", "", "", "", ""));
@@ -125,6 +133,7 @@ public static class BattleScene
 		units.AddRowGeneric(UnitRow(Raider, "STANDARD_SHIP", 1, 80, 0, 1, 6, 1.5f, 2, "RaiderGun", "", "", "", ""));
 		units.AddRowGeneric(UnitRow(Cruiser, "GRAND_SHIP", 1, 300, 60, 2, 8, 0.8f, 2, "HeavyGun", "EnemyBeam", "", "", ""));
 		units.AddRowGeneric(UnitRow(Missile, "LAUNCHVEHICLE", 0, 5, 0, 0, 3, 4f, 2, "", "", "", ProximityRow, ""));
+		units.AddRowGeneric(UnitRow(Platform, "PLATFORM", 1, 500, 0, 3, 6, 0f, 2, "", "", "", "", ""));
 
 		NormalAttack normal = module.AddComponent<NormalAttack>();
 		normal.rowNames = new string[] { "FlagGun", "Cannon", "RaiderGun", "HeavyGun" };

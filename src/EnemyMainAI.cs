@@ -185,6 +185,7 @@ public class EnemyMainAI : MonoBehaviour
             if (gInfo.TargetOrder == targetNumber && gInfo.PlayerTotalPower > findMaxPower)
             {
                 rtPos = new Vector3(Area.xMin + gInfo.PosX * mGridWidth, Area.yMin + gInfo.PosY * mGridHeight);
+                findMaxPower = gInfo.PlayerTotalPower;
             }
         }
         return rtPos;
