@@ -107,4 +107,49 @@ public class CombatTests
 		Assert.Equal(0, beside.unit.StunRemainTime);
 		Assert.Equal(80, apart.HealthPoint);
 	}
+
+	// J5: after its recharge (3 s) and 1 s of warm-up, the beam (4 - defence 1 a tick) hits every 0.4 s for the
+	// rest of KeepUpTime 4 (8 ticks) the target, the enemy behind it on the ray and the one within splash 0.3 of
+	// the ray, not the one off it; after the beam, a new recharge, then a new beam.
+	[Fact]
+	public void LaserBeamHitsTheUnitsOnItsRayEveryTickForItsKeepUpTime()
+	{
+		BattleScene.Build();
+		Spawn(BattleScene.LaserShip, -3, 0.02f);                  // its fire bone at (-3, 0.5)
+		UnitValue target = Spawn(BattleScene.Raider, 1, 0.5f, false);
+		UnitValue behind = Spawn(BattleScene.Raider, 3, 0.5f, false);
+		UnitValue splashed = Spawn(BattleScene.Raider, 2, 1.4f, false);
+		UnitValue off = Spawn(BattleScene.Raider, 1, 2.5f, false);
+
+		Assert.InRange(Until(() => target.HealthPoint < 80), 4f, 4.2f);
+		Assert.Equal(77, target.HealthPoint);
+		Seconds(0.2f);
+		Assert.Equal(77, target.HealthPoint);
+		Seconds(0.2f);
+		Assert.Equal(74, target.HealthPoint);
+		Seconds(3f);
+		foreach (UnitValue hit in new[] { target, behind, splashed })
+			Assert.Equal(56, hit.HealthPoint);
+		Assert.Equal(80, off.HealthPoint);
+		Seconds(4f);
+		Assert.Equal(56, target.HealthPoint);
+		Until(() => target.HealthPoint < 56, 1f);
+	}
+
+	// J5: the beam stops when its target leaves the range; the unit behind it is hit no more.
+	[Fact]
+	public void LaserBeamStopsWhenItsTargetLeavesRange()
+	{
+		BattleScene.Build();
+		Spawn(BattleScene.LaserShip, -3, 0.02f);
+		UnitValue target = Spawn(BattleScene.Raider, 1, 0.5f, false);
+		UnitValue behind = Spawn(BattleScene.Raider, 3, 0.5f, false);
+
+		Until(() => target.HealthPoint < 80);
+		target.unit.movement.setPosition(new Vector3(1, 20, 0));
+		target.unit.destination.TargetPos = target.transform.position;
+		Seconds(2f);
+		Assert.Equal(77, target.HealthPoint);
+		Assert.Equal(77, behind.HealthPoint);
+	}
 }
