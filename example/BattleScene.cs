@@ -42,8 +42,16 @@ public static class BattleScene
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;    // the sheets' numbers parse with '.'
 		EngineHost.Reset();
 		UnityEngine.SceneManagement.SceneManager.activeSceneName = "Battle";
+		// the game's statics that outlive a scene (Unity would have run every OnDisable/OnDestroy)
 		UnitValue.PlayerUnitCount = 0;
 		UnitValue.EnemyUnitCount = 0;
+		GameManager.UnitSelectEventList.Clear();
+		GameManager.UnitCountLimitList.Clear();
+		GameManager.IsMissionClear = GameManager.IsMissionFail = false;
+		WarpRegion.RegionList.Clear();
+		EnemySpwaner.SpwanerList.Clear();
+		EnemySpwaner.AvailableSpwanUnitList.Clear();
+		UnitRecover.RecoverWaitUnitList.Clear();
 		sTemplates.Clear();
 
 		// the camera, the HUD and the objects found by name or instance
@@ -63,7 +71,7 @@ public static class BattleScene
 
 		// the managers
 		Managers = new GameObject("Managers");
-		Managers.AddComponent<GameManager>().Clear();
+		Managers.AddComponent<GameManager>().Clear();              // its static unit and search lists
 		Refs refs = Managers.AddComponent<Refs>();
 		refs.TargetCircle = Placeholder<SpriteRenderer, TargetCircle>("TargetCircle");
 		refs.TraceLine = Placeholder<LineRenderer, TraceLine>("TraceLine");
