@@ -1,7 +1,8 @@
 // A plain stand-in for the Unity engine (part of StarRaid's build; renders nothing, plays no sound):
 // Shader, Material, Texture, Texture2D, Sprite keep the values set on them; GL and Gizmos draw nothing.
 // Host members (stand-in only): new Sprite() and Sprite.bounds setter (the sprite's size in world units,
-// which SpriteRenderer.bounds uses); Gizmos.color and GL's current mode/colour are readable.
+// which SpriteRenderer.bounds uses); Gizmos.color, GL's current mode/colour and GL.vertices (what was
+// drawn since the last EngineHost.Reset) are readable.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -147,11 +148,26 @@ namespace UnityEngine
 		public static void Begin(int mode) { currentMode = mode; }
 		public static void End() { currentMode = -1; }
 		public static void Color(Color c) { currentColor = c; }
-		public static void Vertex(Vector3 v) { }
-		public static void Vertex3(float x, float y, float z) { }
+		public static void Vertex(Vector3 v) { sVertices.Add(new DrawnVertex(currentMode, currentColor, v)); }
+		public static void Vertex3(float x, float y, float z) { Vertex(new Vector3(x, y, z)); }
+
+		// Stand-in only: a vertex as it was given, with the mode and colour it was given in.
+		public struct DrawnVertex
+		{
+			public DrawnVertex(int mode, Color color, Vector3 position) { this.mode = mode; this.color = color; this.position = position; }
+			public int mode;
+			public Color color;
+			public Vector3 position;
+		}
+
+		static readonly List<DrawnVertex> sVertices = new List<DrawnVertex>();
+
+		// Stand-in only: the vertices drawn since the last EngineHost.Reset, oldest first.
+		public static IReadOnlyList<DrawnVertex> vertices { get { return sVertices; } }
 
 		internal static void Reset()
 		{
+			sVertices.Clear();
 			currentMode = -1;
 			currentColor = UnityEngine.Color.white;
 		}

@@ -316,9 +316,9 @@ public class Destroyable : MonoBehaviour
         if (unit.unitValue.MaxShieldPoint > 0 && unit.unitValue.ShieldPoint > 0) {
             if (unit.unitValue.ShieldPoint > damage) {
                 unit.unitValue.ShieldPoint -= damage;
+                unit.unitValue.showDamage(unit.unitValue.ShieldHitDamageNumberColor, damage);
                 damage = 0;
                 isShieldNormalHit = true;
-                unit.unitValue.showDamage(unit.unitValue.ShieldHitDamageNumberColor, damage);
             } else {
                 damage -= unit.unitValue.ShieldPoint;
                 unit.unitValue.ShieldPoint = 0;

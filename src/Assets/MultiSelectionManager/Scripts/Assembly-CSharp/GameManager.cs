@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour
 				else
 				{
 					go.SendMessage("KeyDown",key,SendMessageOptions.DontRequireReceiver);
-					break;
+					return;
 				}
 			}
 		}
