@@ -152,4 +152,129 @@ public class CombatTests
 		Assert.Equal(77, target.HealthPoint);
 		Assert.Equal(77, behind.HealthPoint);
 	}
+
+	static bool Aimed(Transform vehicle, Transform target)
+	{
+		return Vector3.Dot(vehicle.up, (target.position - vehicle.position).normalized) > 0.99f;
+	}
+
+	// J6: the missile ship's launcher (LauncherAttackInfo, started by Unit.FixedUpdate) creates a MissileUnit aimed
+	// at the target, which follows the target as it moves; on overlap its ProximityAttackInfo deals 20 (piercing 2
+	// over defence 1), stuns the target and the enemy within splash range, and the missile destroys itself.
+	[Fact]
+	public void MissileFollowsItsTargetAndExplodesWithSplashAndStun()
+	{
+		BattleScene.Build();
+		BattleScene.Prefab(BattleScene.Missile).GetComponent<UnitValue>().ProximityAttackInfoList[0].StunTime = 1;
+		Spawn(BattleScene.MissileShip, -4, 0);
+		UnitValue target = Spawn(BattleScene.Raider, 2, 0, false);
+		UnitValue beside = Spawn(BattleScene.Raider, 2, 2.1f, false);
+		UnitValue apart = Spawn(BattleScene.Raider, 2, -2.5f, false);
+
+		MissileUnit missile = null;
+		Until(() => (missile = UnityEngine.Object.FindObjectOfType<MissileUnit>()) != null);
+		Assert.Same(target.transform, missile.unit.destination.TargetObject);
+		Frames(1);
+		Assert.True(Aimed(missile.transform, target.transform));
+		target.unit.destination.TargetPos = new Vector3(2, 1, 0);           // it moves away from the launch line
+		Until(() => target.HealthPoint < 80);
+		Assert.True(target.transform.position.y > 0.9f);
+		Assert.Equal(60, target.HealthPoint);
+		Assert.True(target.unit.StunRemainTime > 0.9f);
+		Assert.Equal(60, beside.HealthPoint);
+		Assert.True(beside.unit.StunRemainTime > 0.9f);
+		Assert.Equal(80, apart.HealthPoint);
+		Frames(1);
+		Assert.True(missile == null);
+	}
+
+	// A torpedo template: a Torpedo unit whose warhead is a ProximityWeapon (15 damage, stun 1.5, splash 1.5).
+	static Transform TorpedoTemplate()
+	{
+		GameObject torpedo = EngineHost.CreatePrefab("Torpedo");
+		GameObject hull = new GameObject("hull");
+		hull.transform.parent = torpedo.transform;
+		hull.AddComponent<SpriteRenderer>().sprite = new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(0.3f, 0.3f, 0)) };
+		GameObject warhead = new GameObject("warhead");
+		warhead.transform.parent = torpedo.transform;
+		Torpedo value = torpedo.AddComponent<Torpedo>();
+		value.Grade = UnitValue.ShipGrade.LAUNCHVEHICLE;
+		value.SeekRange = 2;
+		value.MoveSpeed = 3;
+		value.Acceleration = 10;
+		value.InitMoveType = Movement.MOVE.FowardNonStopMove;
+		value.ExposureSize = new Vector3(0.3f, 0.3f, 0);
+		ProximityWeapon blast = warhead.AddComponent<ProximityWeapon>();
+		blast.FireBone = warhead.transform;
+		blast.AttackRange = 0.5f;
+		blast.Damage = 15;
+		blast.StunTime = 1.5f;
+		blast.SplashRange = 1.5f;
+		blast.CanAttackTarget = UnitValue.ShipGrade.SHIPS;
+		return torpedo.transform;
+	}
+
+	// J6: a LauncherWeapon part launches a Torpedo aimed at the target; it runs straight, and its ProximityWeapon
+	// blasts on overlap: 15 - defence 1 and a 1.5 s stun to the target and the enemy within splash range; then
+	// the torpedo is gone.
+	[Fact]
+	public void TorpedoRunsToItsTargetAndBlastsWithSplashAndStun()
+	{
+		BattleScene.Build();
+		UnitValue ship = Spawn(BattleScene.Gunship, -4, 0, false);
+		LauncherWeapon launcher = Part<LauncherWeapon>(ship);
+		launcher.AttackRange = 6;
+		launcher.BeforeDelay = 0.5f;
+		launcher.FireInfoList.Add(new LauncherWeaponFireInfo { LaunchVehicle = TorpedoTemplate(), FirePointOffset = new Vector3(0, 0.5f, 0) });
+		UnitValue target = Spawn(BattleScene.Raider, 1, 0, false);
+		UnitValue beside = Spawn(BattleScene.Raider, 1.3f, 1, false);
+		UnitValue apart = Spawn(BattleScene.Raider, 1, -2.5f, false);
+
+		Torpedo torpedo = null;
+		Until(() => (torpedo = UnityEngine.Object.FindObjectOfType<Torpedo>()) != null);
+		Assert.True(Aimed(torpedo.transform, target.transform));
+		Until(() => torpedo == null);
+		Assert.Equal(66, target.HealthPoint);
+		Assert.Equal(66, beside.HealthPoint);
+		Assert.True(target.unit.StunRemainTime > 1.4f && beside.unit.StunRemainTime > 1.4f);
+		Assert.Equal(80, apart.HealthPoint);
+	}
+
+	// J6: a missile that hits nothing ends itself after SelfDestroyTimer (its death effect plays, it leaves the lists
+	// and is destroyed after its delay).
+	[Fact]
+	public void MissileThatHitsNothingEndsOnItsSelfDestroyTimer()
+	{
+		BattleScene.Build();
+		BattleScene.Prefab(BattleScene.Missile).GetComponent<MissileUnit>().SelfDestroyTimer = 1;
+		Spawn(BattleScene.MissileShip, -4, 0);
+		UnitValue target = Spawn(BattleScene.Raider, 2, 0, false);
+
+		MissileUnit missile = null;
+		Until(() => (missile = UnityEngine.Object.FindObjectOfType<MissileUnit>()) != null);
+		Transform missileTransform = missile.transform;
+		Assert.Contains(missileTransform, GameManager.PlayerUnitList);
+		Assert.InRange(Until(() => missile == null, 2f), 1.45f, 1.6f);     // 1 s, then the row's DestroyDelayFromEffect 0.5
+		Assert.DoesNotContain(missileTransform, GameManager.PlayerUnitList);
+		Assert.Equal(80, target.HealthPoint);
+		Assert.NotNull(GameObject.Find("PlayerDestroy(Clone)"));
+	}
+
+	// J6: a side launcher of the launcher fires its own vehicle DelayBeforShot after the main one, Angle off its line.
+	[Fact]
+	public void SideLauncherFiresItsVehicleAtItsAngleFromTheMainLaunch()
+	{
+		BattleScene.Build();
+		UnitValue ship = Spawn(BattleScene.MissileShip, -4, 0);
+		ship.LauncherAttackInfoList[0].SideLauncherInfoList.Add(new SideLauncherAttackInfo
+			{ LaunchVehicle = BattleScene.Prefab(BattleScene.Missile).transform, FireBone = ship.transform.Find("launcher"), Angle = 30 });
+		Spawn(BattleScene.Raider, 2, 0, false);
+
+		MissileUnit main = null;
+		Until(() => (main = UnityEngine.Object.FindObjectOfType<MissileUnit>()) != null);
+		Vector3 sideLine = Quaternion.AngleAxis(-30, Vector3.forward) * main.transform.up;
+		Assert.InRange(Until(() => UnityEngine.Object.FindObjectsOfType<MissileUnit>().Length == 2, 1f), 0.09f, 0.13f);
+		MissileUnit side = UnityEngine.Object.FindObjectsOfType<MissileUnit>().Single(m => m != main);
+		Assert.True(Vector3.Dot(sideLine, side.transform.up) > 0.999f);
+	}
 }

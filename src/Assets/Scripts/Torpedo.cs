@@ -8,6 +8,7 @@ public class Torpedo : UnitValue {
 
 	// Use this for initialization
 	IEnumerator Start () {
+		unit.destination.GoStraitIfTagetNull = true;
 
 		yield return new WaitForSeconds(SelfDestroyTimer);
 
