@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// J17: save data and credits kept in savedata.dat; the upgrade note kept in PlayerPrefs across a restart.
+public class SaveLoadTests
+{
+	public SaveLoadTests()
+	{
+		EngineHost.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "StarRaidSave-" + Guid.NewGuid().ToString("N"));
+	}
+
+	// A SaveLoadManager loaded as the title scene loads it (Google Play never connects: the file only).
+	public static SaveLoadManager Load()
+	{
+		SaveLoadManager manager = new GameObject("SaveLoadManager").AddComponent<SaveLoadManager>();
+		bool called = false;
+		manager.LoadSaveData(() => called = true);
+		Assert.True(called);
+		return manager;
+	}
+
+	static SaveData FromCloud(string text)
+	{
+		MethodInfo load = typeof(SaveLoadManager).GetMethod("loadResultIOS", BindingFlags.NonPublic | BindingFlags.Instance);
+		load.Invoke(SaveLoadManager.Instance, new object[] { text });
+		return SaveLoadManager.Instance.getSaveData();
+	}
+
+	[Fact]
+	public void CreditsStagesAndPartsSurviveSaveAndLoad()
+	{
+		Load();
+		PlayMakerFSM hud = new GameObject("CreditLabel").AddComponent<PlayMakerFSM>();
+		SaveLoadManager.addTechnicalPoint(1000);
+		SaveLoadManager.addSherRayn(5);
+		SaveLoadManager.AddClearStage("Mission01");
+		SaveLoadManager.setParts("PlayerGunship_Engine", "PlayerGunship_Engine_Lv2");
+		Assert.Equal(new[] { "TP_UPDATE", "SR_UPDATE" }, hud.ReceivedEvents);
+		SaveLoadManager.SaveSaveData();
+
+		EngineHost.Reset();      // a restart: the manager loads the file again
+		Assert.Equal(0, SaveLoadManager.getTechnicalPoint());
+		Load();
+		Assert.Equal(1000, SaveLoadManager.getTechnicalPoint());
+		Assert.Equal(5, SaveLoadManager.getSherRayn());
+		Assert.True(SaveLoadManager.isClearStage("Mission01"));
+		Assert.False(SaveLoadManager.isClearStage("Mission02"));
+		Assert.Equal("PlayerGunship_Engine_Lv2", SaveLoadManager.getPartsSetInfo("PlayerGunship_Engine"));
+		Assert.Equal(string.Empty, SaveLoadManager.getPartsSetInfo("PlayerGunship_Laser"));
+		Assert.Equal(1, SaveLoadManager.Instance.getSaveData().VersionCode);
+	}
+
+	[Fact]
+	public void ABrokenFileLoadsAsFreshData()
+	{
+		SaveLoadManager manager = Load();
+		SaveLoadManager.addTechnicalPoint(300);
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "savedata.dat"), "not a save");
+
+		manager.LoadSaveData(null);
+
+		Assert.Equal(0, SaveLoadManager.getTechnicalPoint());
+		Assert.Empty(manager.getSaveData().ClearMissionList);
+	}
+
+	[Fact]
+	public void ConsumeLowersTheCreditOfItsKindNeverBelowZero()
+	{
+		Load();
+		PlayMakerFSM hud = new GameObject("CreditLabel").AddComponent<PlayMakerFSM>();
+		SaveLoadManager.addTechnicalPoint(300);
+		SaveLoadManager.addSherRayn(5);
+
+		SaveLoadManager.consume(MoneyKind.Sherrayn, 2);
+		Assert.Equal(3, SaveLoadManager.getSherRayn());
+		Assert.Equal(300, SaveLoadManager.getTechnicalPoint());
+
+		SaveLoadManager.consume(MoneyKind.TechnicalPoint, 500);
+		Assert.Equal(0, SaveLoadManager.getTechnicalPoint());
+		Assert.Equal(new[] { "TP_UPDATE", "SR_UPDATE", "SR_UPDATE", "TP_UPDATE" }, hud.ReceivedEvents);
+	}
+
+	[Fact]
+	public void ANewerCloudSaveWinsAndAnOlderOneIsIgnored()
+	{
+		Load();
+		SaveLoadManager.addTechnicalPoint(100);
+		SaveLoadManager.SaveSaveData();
+		SaveLoadManager.SaveSaveData();     // the local save is at version 2
+
+		// an older cloud save in the compressed form
+		SaveData older = new SaveData { TechnicalPoint = 999, VersionCode = 1 };
+		MethodInfo serialize = typeof(SaveLoadManager).GetMethod("SerializeToString", BindingFlags.NonPublic | BindingFlags.Static);
+		Assert.Equal(100, FromCloud((string)serialize.MakeGenericMethod(typeof(SaveData)).Invoke(null, new object[] { older })).TechnicalPoint);
+
+		// a newer one in the old plain base64 form
+		SaveData newer = new SaveData { TechnicalPoint = 2200, VersionCode = 3 };
+		newer.ClearMissionList.Add("Mission03");
+		string plain;
+		using (MemoryStream stream = new MemoryStream())
+		{
+#pragma warning disable SYSLIB0011
+			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, newer);
+#pragma warning restore SYSLIB0011
+			plain = Convert.ToBase64String(stream.ToArray());
+		}
+		FromCloud(plain);
+		Assert.Equal(2200, SaveLoadManager.getTechnicalPoint());
+		Assert.True(SaveLoadManager.isClearStage("Mission03"));
+	}
+
+	[Fact]
+	public void UpgradeNoteKeepsItsListInPlayerPrefsAcrossARestart()
+	{
+		UpgradeNote note = new GameObject("UpgradeNote").AddComponent<UpgradeNote>();
+		note.addUpgrade("LaserMk2");
+		Assert.True(UpgradeNote.isUpgradeDone("LaserMk2"));
+		Assert.False(UpgradeNote.isUpgradeDone("ShieldMk2"));
+
+		EngineHost.Reset();      // prefs are read again from their file
+		Assert.False(UpgradeNote.isUpgradeDone("LaserMk2"));
+		new GameObject("UpgradeNote").AddComponent<UpgradeNote>();
+
+		Assert.True(UpgradeNote.isUpgradeDone("LaserMk2"));
+		Assert.False(UpgradeNote.isUpgradeDone("ShieldMk2"));
+	}
+}
