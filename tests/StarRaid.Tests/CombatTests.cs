@@ -277,4 +277,59 @@ public class CombatTests
 		MissileUnit side = UnityEngine.Object.FindObjectsOfType<MissileUnit>().Single(m => m != main);
 		Assert.True(Vector3.Dot(sideLine, side.transform.up) > 0.999f);
 	}
+
+	// J7: the repair ship's RepairInfo (started by Unit.FixedUpdate) beams the most damaged ally in range first,
+	// 3 HP every 0.4 s, up to its maximum and not beyond, then the next; never itself, never a launch vehicle,
+	// never an ally out of range.
+	[Fact]
+	public void RepairHealsTheMostDamagedAllyInRangeUpToItsMaximum()
+	{
+		BattleScene.Build();
+		UnitValue repairer = Spawn(BattleScene.RepairShip, 0, 0);
+		UnitValue worst = Spawn(BattleScene.Gunship, 2, 0, false);
+		UnitValue scratched = Spawn(BattleScene.Gunship, -2, 0, false);
+		UnitValue far = Spawn(BattleScene.Gunship, 9, 0, false);
+		UnitValue missile = Spawn(BattleScene.Missile, 0, 2);
+		repairer.HealthPoint = 50;
+		worst.HealthPoint = 60;
+		scratched.HealthPoint = 110;
+		far.HealthPoint = 10;
+		missile.HealthPoint = 1;
+
+		Until(() => worst.HealthPoint > 60);
+		Assert.Equal(63, worst.HealthPoint);
+		Assert.Equal(110, scratched.HealthPoint);
+		Seconds(0.4f);
+		Assert.Equal(66, worst.HealthPoint);
+		Seconds(8f);
+		Assert.Equal(1, missile.HealthPoint);                                   // circling within the beam's range
+		Assert.InRange(Vector3.Distance(missile.transform.position, repairer.transform.position), 0f, 4f);
+		Until(() => scratched.HealthPoint == 120, 10f);
+		Assert.Equal(120, worst.HealthPoint);
+		Assert.Equal(50, repairer.HealthPoint);
+		Assert.Equal(10, far.HealthPoint);
+	}
+
+	// J7: a RepairBeam part heals the ally in its range after its recharge, Damage every RepairDelay.
+	[Fact]
+	public void RepairBeamPartHealsTheAllyInRange()
+	{
+		BattleScene.Build();
+		UnitValue ship = Spawn(BattleScene.Gunship, 0, 0, false);
+		RepairBeam beam = Part<RepairBeam>(ship);
+		beam.FireBone = beam.transform;
+		beam.CureEffect = BattleScene.Prefab(BattleScene.RepairShip).GetComponent<UnitValue>().RepairInfoList[0].CureEffect;
+		beam.AttackRange = 4;
+		beam.Damage = 5;
+		beam.RechargeTime = 1;
+		UnitValue ally = Spawn(BattleScene.Gunship, 2, 0, false);
+		ship.HealthPoint = 100;
+		ally.HealthPoint = 100;
+
+		Assert.InRange(Until(() => ally.HealthPoint > 100), 1.3f, 1.5f);      // recharge 1 + 0.37 to aim
+		Assert.Equal(105, ally.HealthPoint);
+		Seconds(0.4f);
+		Assert.Equal(110, ally.HealthPoint);
+		Assert.Equal(100, ship.HealthPoint);
+	}
 }
