@@ -14,6 +14,7 @@ public static class BattleScene
 	// Unit rows (UnitList), each the name of its prefab template.
 	public const string Flagship = "PlayerFlagship";
 	public const string Gunship = "PlayerGunship";
+	public const string Escort = "PlayerEscort";            // a gunship that can join the flagship's fleet
 	public const string LaserShip = "PlayerLaserShip";
 	public const string MissileShip = "PlayerMissileShip";
 	public const string RepairShip = "PlayerRepairShip";
@@ -103,6 +104,7 @@ public static class BattleScene
 		EngineHost.RegisterResource(MissilePath, Template(Missile, 0.3f, "warhead"));
 		Template(Flagship, 2.0f, "gun");
 		Template(Gunship, 1.0f, "gun");
+		Template(Escort, 1.0f, "gun");
 		Template(LaserShip, 1.2f, "laser");
 		Template(MissileShip, 1.2f, "launcher");
 		Template(RepairShip, 1.0f, "repair");
@@ -131,10 +133,11 @@ public static class BattleScene
 	static void FillTables(GameObject module)
 	{
 		UnitList units = module.AddComponent<UnitList>();
-		units.rowNames = new string[] { Flagship, Gunship, LaserShip, MissileShip, RepairShip, Raider, Cruiser, Missile, Platform };
+		units.rowNames = new string[] { Flagship, Gunship, Escort, LaserShip, MissileShip, RepairShip, Raider, Cruiser, Missile, Platform };
 		//                  name         grade             side hp   shield def seek speed control  normal     laser      launcher    proximity     repair
 		units.AddRowGeneric(UnitRow(Flagship, "FLAG_SHIP", 0, 400, 100, 2, 7, 0.8f, 0, "FlagGun", "", "", "", ""));
 		units.AddRowGeneric(UnitRow(Gunship, "STANDARD_SHIP", 0, 120, 0, 1, 6, 1.5f, 2, "Cannon", "", "", "", ""));
+		units.AddRowGeneric(UnitRow(Escort, "STANDARD_SHIP", 0, 120, 0, 1, 6, 1.5f, 1, "Cannon", "", "", "", ""));
 		units.AddRowGeneric(UnitRow(LaserShip, "TACTICS_SHIP", 0, 100, 30, 0, 7, 1.2f, 2, "", "Beam", "", "", ""));
 		units.AddRowGeneric(UnitRow(MissileShip, "TACTICS_SHIP", 0, 100, 0, 0, 8, 1.2f, 2, "", "", LauncherRow, "", ""));
 		units.AddRowGeneric(UnitRow(RepairShip, "STANDARD_SHIP", 0, 90, 0, 0, 6, 1.2f, 2, "", "", "", "", RepairRow));

@@ -9,7 +9,7 @@ public class Zoom : MonoBehaviour
 	public Camera FollowCamera;
 	
 	public float ToOrthoSize = 10.0f;
-	public float ZoomDistanceMin = 3.0f;
+	public float ZoomDistanceMin = 2.0f;
 	public float ZoomDistanceMax = 11.5f;
 	
 	// 손가락 간격 1 픽셀당 변하는 크기
