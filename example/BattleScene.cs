@@ -22,6 +22,8 @@ public static class BattleScene
 	public const string Cruiser = "EnemyCruiser";
 	public const string Platform = "EnemyPlatform";         // an enemy platform (the enemy AI builds and gathers near it)
 	public const string Missile = "PlayerMissile";         // the missile ship's launch vehicle
+	public const string Carrier = "PlayerCarrier";         // a carrier launching fighters
+	public const string Fighter = "PlayerFighter";         // the carrier's fighter
 
 	// Rows of the game's own fixed tables (their row names are the game's; the example fills the first).
 	const string LauncherRow = "P01_Torpedo_V2_ATKer_01";
@@ -32,6 +34,7 @@ public static class BattleScene
 	const string MissilePath = "Units/PlayerMissile";
 	const string LaserBeamPath = "Effects/LaserBeam";
 	const string RepairBeamPath = "Effects/RepairBeam";
+	const string FighterPath = "Units/PlayerFighter";
 
 	public static GameObject Managers { get; private set; }
 
@@ -111,6 +114,8 @@ public static class BattleScene
 		Template(Raider, 1.0f, "gun");
 		Template(Cruiser, 1.6f, "gun", "laser");
 		Template(Platform, 2.0f);
+		EngineHost.RegisterResource(FighterPath, Template(Fighter, 0.3f, "gun"));
+		Template(Carrier, 1.6f, "hangar");
 
 		EngineHost.Step();
 		return Managers;
@@ -133,7 +138,7 @@ public static class BattleScene
 	static void FillTables(GameObject module)
 	{
 		UnitList units = module.AddComponent<UnitList>();
-		units.rowNames = new string[] { Flagship, Gunship, Escort, LaserShip, MissileShip, RepairShip, Raider, Cruiser, Missile, Platform };
+		units.rowNames = new string[] { Flagship, Gunship, Escort, LaserShip, MissileShip, RepairShip, Raider, Cruiser, Missile, Platform, Carrier, Fighter };
 		//                  name         grade             side hp   shield def seek speed control  normal     laser      launcher    proximity     repair
 		units.AddRowGeneric(UnitRow(Flagship, "FLAG_SHIP", 0, 400, 100, 2, 7, 0.8f, 0, "FlagGun", "", "", "", ""));
 		units.AddRowGeneric(UnitRow(Gunship, "STANDARD_SHIP", 0, 120, 0, 1, 6, 1.5f, 2, "Cannon", "", "", "", ""));
@@ -145,14 +150,17 @@ public static class BattleScene
 		units.AddRowGeneric(UnitRow(Cruiser, "GRAND_SHIP", 1, 300, 60, 2, 8, 0.8f, 2, "HeavyGun", "EnemyBeam", "", "", ""));
 		units.AddRowGeneric(UnitRow(Missile, "LAUNCHVEHICLE", 0, 5, 0, 0, 3, 4f, 2, "", "", "", ProximityRow, ""));
 		units.AddRowGeneric(UnitRow(Platform, "PLATFORM", 1, 500, 0, 3, 6, 0f, 2, "", "", "", "", ""));
+		units.AddRowGeneric(UnitRow(Carrier, "GRAND_SHIP", 0, 200, 0, 1, 8, 0.8f, 2, "", "", "", "", "", "CarrierWing"));
+		units.AddRowGeneric(UnitRow(Fighter, "FIGHTER", 0, 20, 0, 0, 3, 3f, 2, "FighterGun", "", "", "", ""));
 
 		NormalAttack normal = module.AddComponent<NormalAttack>();
-		normal.rowNames = new string[] { "FlagGun", "Cannon", "RaiderGun", "HeavyGun" };
+		normal.rowNames = new string[] { "FlagGun", "Cannon", "RaiderGun", "HeavyGun", "FighterGun" };
 		//                        range bone   damage fx  scale hit scale rotate before after sounds  targets                      lv    ship  hit+ stun fx piercing
 		normal.AddRowGeneric(Row("5", "gun", "12", "", "1", "", "1", "true", "0.3", "1.0", "", "", "SHIP_FIGHTER_PLATFORM", "false", "true", "0", "0", "", "0"));
 		normal.AddRowGeneric(Row("5", "gun", "8", "", "1", "", "1", "true", "0.2", "0.6", "", "", "SHIP_FIGHTER_PLATFORM", "false", "true", "0", "0", "", "0"));
 		normal.AddRowGeneric(Row("5", "gun", "6", "", "1", "", "1", "true", "0.2", "0.5", "", "", "SHIP_FIGHTER_PLATFORM", "false", "true", "0", "0", "", "0"));
 		normal.AddRowGeneric(Row("6", "gun", "10", "", "1", "", "1", "true", "0.4", "1.2", "", "", "SHIP_FIGHTER_PLATFORM", "false", "true", "0", "1", "", "1"));
+		normal.AddRowGeneric(Row("2", "gun", "3", "", "1", "", "1", "true", "0.1", "0.4", "", "", "SHIP_FIGHTER_PLATFORM", "false", "true", "0", "0", "", "0"));
 
 		LaserAttack laser = module.AddComponent<LaserAttack>();
 		laser.rowNames = new string[] { "Beam", "EnemyBeam" };
@@ -174,7 +182,10 @@ public static class BattleScene
 
 		module.AddComponent<SkillList>();
 		module.AddComponent<SideLauncher>();
-		module.AddComponent<FighterControl>();
+		FighterControl fighters = module.AddComponent<FighterControl>();
+		fighters.rowNames = new string[] { "CarrierWing" };
+		//                          range max freq prepare bone     fighter      noAuto
+		fighters.AddRowGeneric(Row("7", "2", "0.5", "3", "hangar", FighterPath, "false"));
 		module.AddComponent<GoogleFu.ShipRangeCircle>();
 	}
 
@@ -184,7 +195,7 @@ public static class BattleScene
 	}
 
 	static List<string> UnitRow(string name, string grade, int side, float hp, float shield, float defence, float seek,
-		float speed, int control, string normal, string laser, string launcher, string proximity, string repair)
+		float speed, int control, string normal, string laser, string launcher, string proximity, string repair, string fighter = "")
 	{
 		string white = "1,1,1,1";
 		string hpText = hp.ToString(CultureInfo.InvariantCulture), shieldText = shield.ToString(CultureInfo.InvariantCulture);
@@ -193,7 +204,7 @@ public static class BattleScene
 			seek.ToString(CultureInfo.InvariantCulture), "true", "", speed.ToString(CultureInfo.InvariantCulture), "3", "1", "1",
 			name == Missile ? "1" : "0", "10", control.ToString(), "true", "0.2", "1",
 			white, white, white, "0.22", white, white, "0.2", white, white,
-			"", normal, laser, launcher, proximity, "", repair, "");
+			"", normal, laser, launcher, proximity, fighter, repair, "");
 	}
 
 	// A prefab template named after its unit row: a hull sprite of that size, an hpbar and the fire bones,
@@ -206,7 +217,8 @@ public static class BattleScene
 		Child(prefab, "hpbar").transform.localPosition = new Vector3(0, size * 0.6f, 0);
 		foreach (string bone in bones)
 			Child(prefab, bone).transform.localPosition = new Vector3(0, size * 0.4f, 0);
-		UnitValue value = rowName == Missile ? prefab.AddComponent<MissileUnit>() : prefab.AddComponent<UnitValue>();
+		UnitValue value = rowName == Missile ? prefab.AddComponent<MissileUnit>()
+			: rowName == Fighter ? prefab.AddComponent<Fighter>() : prefab.AddComponent<UnitValue>();
 		value.ExposureSize = new Vector3(size, size, 0);
 		value.ScorePoint = (int)(size * 100);
 		value.fillData();

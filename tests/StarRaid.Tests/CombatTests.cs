@@ -332,4 +332,61 @@ public class CombatTests
 		Assert.Equal(110, ally.HealthPoint);
 		Assert.Equal(100, ship.HealthPoint);
 	}
+
+	static Fighter[] Fighters()
+	{
+		return UnityEngine.Object.FindObjectsOfType<Fighter>();
+	}
+
+	// J8: the carrier's FighterControlInfo (started by Unit.FixedUpdate) launches fighters up to its limit 2 and
+	// sends them at the target; a lost fighter delays the next by FighterPrepairTime 3 s; when the target is
+	// gone the fighters fly back and are stored in the carrier.
+	[Fact]
+	public void CarrierLaunchesFightersUpToItsLimitReplacesALostOneLaterAndStoresThemOnReturn()
+	{
+		BattleScene.Build();
+		UnitValue carrier = Spawn(BattleScene.Carrier, -4, 0);
+		UnitValue target = Spawn(BattleScene.Raider, 2, 0, false);
+		FighterControlInfo wing = carrier.FighterControlInfoList[0];
+
+		Until(() => Fighters().Length == 2);
+		Seconds(2f);
+		Assert.Equal(2, Fighters().Length);
+		Assert.All(Fighters(), f => Assert.Same(target.transform, f.unit.AttackTarget));
+		Until(() => target.HealthPoint < 80);
+
+		Fighters()[0].HealthPoint = 0;
+		Until(() => Fighters().Length == 1);
+		Assert.InRange(Until(() => Fighters().Length == 2, 4f), 2.95f, 3.55f); // 3 s, at the next command (each 0.5 s)
+
+		target.HealthPoint = 0;
+		Until(() => Fighters().Length == 0, 20f);
+		Assert.Equal(0, wing.getLaunchOutFightersCount());
+	}
+
+	// J8: a FighterCommandPost part launches its ready fighter, readies the next after its prepare time, and
+	// stores them when they fly back with no target.
+	[Fact]
+	public void FighterCommandPostLaunchesItsReadyFightersAndStoresThemOnReturn()
+	{
+		BattleScene.Build();
+		UnitValue ship = Spawn(BattleScene.Gunship, -4, 0, false);
+		FighterCommandPost post = Part<FighterCommandPost>(ship);
+		post.FireBone = post.transform;
+		post.FighterUnit = BattleScene.Prefab(BattleScene.Fighter).transform;
+		post.AttackRange = 7;
+		post.ReadyFighterCount = 1;
+		post.FighterControlMaxCount = 2;
+		post.FighterPrepairTime = 2;
+		UnitValue target = Spawn(BattleScene.Raider, 2, 0, false);
+
+		Until(() => Fighters().Length == 1);
+		Assert.InRange(Until(() => Fighters().Length == 2, 3f), 1.5f, 2.1f);
+		Assert.All(Fighters(), f => Assert.Same(target.transform, f.unit.AttackTarget));
+		Until(() => target.HealthPoint < 80);
+
+		target.HealthPoint = 0;
+		Until(() => Fighters().Length == 0, 20f);
+		Assert.Equal(0, post.getLaunchOutFightersCount());
+	}
 }
