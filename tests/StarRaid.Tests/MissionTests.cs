@@ -13,7 +13,7 @@ public class MissionTests
 {
 	static void Scene(string sceneName)
 	{
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "StarRaidMission-" + Guid.NewGuid().ToString("N"));
+		SaveLoadTests.FreshDataPath();
 		BattleScene.Build();
 		SceneManager.activeSceneName = sceneName;
 		SaveLoadManager.Instance.LoadSaveData(null);

@@ -21,7 +21,7 @@ public class PartsTests
 
 	void Scene(string sceneName)
 	{
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "StarRaidParts-" + Guid.NewGuid().ToString("N"));
+		SaveLoadTests.FreshDataPath();
 		BattleScene.Build();
 		UnityEngine.SceneManagement.SceneManager.activeSceneName = sceneName;
 		SaveLoadManager.Instance.LoadSaveData(null);

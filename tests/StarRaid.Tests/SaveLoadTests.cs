@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -10,7 +11,28 @@ public class SaveLoadTests
 	public SaveLoadTests()
 	{
 		EngineHost.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "StarRaidSave-" + Guid.NewGuid().ToString("N"));
+		FreshDataPath();
+	}
+
+	static string sLast;
+
+	// A fresh persistentDataPath for a test that saves: <temp>/StarRaidSaves/<process id>, emptied for each
+	// test; the folders of runs that have ended are removed.
+	public static string FreshDataPath()
+	{
+		string root = Path.Combine(Path.GetTempPath(), "StarRaidSaves");
+		if (sLast == null && Directory.Exists(root))
+		{
+			foreach (string dir in Directory.GetDirectories(root))
+			{
+				if (!System.Diagnostics.Process.GetProcesses().Any(p => p.Id.ToString() == Path.GetFileName(dir)))
+					Directory.Delete(dir, true);
+			}
+		}
+		sLast = Path.Combine(root, Environment.ProcessId.ToString());
+		if (Directory.Exists(sLast))
+			Directory.Delete(sLast, true);
+		return Application.persistentDataPath = sLast;
 	}
 
 	// A SaveLoadManager loaded as the title scene loads it (Google Play never connects: the file only).

@@ -9,7 +9,7 @@ public class ShopTests
 	public ShopTests()
 	{
 		EngineHost.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "StarRaidShop-" + Guid.NewGuid().ToString("N"));
+		SaveLoadTests.FreshDataPath();
 		SaveLoadTests.Load();
 		GameObject managers = new GameObject("Managers");
 		new GameObject("HUDRoot").AddComponent<HUDRoot>();
