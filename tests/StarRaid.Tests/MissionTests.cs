@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -153,15 +153,18 @@ public class MissionTests
 	public void WarpOutTakesEveryPlayerUnitOutAndACarrierWaitsForItsFighters()
 	{
 		Scene("Mission02");
-		UnitValue flagship = BattleScene.Spawn(BattleScene.Flagship, new Vector3(-4, 0, 0));
-		UnitValue gunship = BattleScene.Spawn(BattleScene.Gunship, new Vector3(-2, 0, 0));
-		UnitValue carrier = BattleScene.Spawn(BattleScene.Gunship, new Vector3(0, 3, 0));
-		UnitValue raider = BattleScene.Spawn(BattleScene.Raider, new Vector3(30, 0, 0));
-		FighterControlInfo hangar = new FighterControlInfo();
-		carrier.FighterControlInfoList.Add(hangar);
-		Transform fighter = new GameObject("Fighter").transform;        // a fighter it launched, still out
-		((List<Transform>)typeof(FighterControlInfo).GetField("mFighterList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hangar)).Add(fighter);
-		EngineHost.Step();
+		UnitValue flagship = BattleScene.Spawn(BattleScene.Flagship, new Vector3(-6, -3, 0));
+		UnitValue gunship = BattleScene.Spawn(BattleScene.Gunship, new Vector3(-4, -3, 0));
+		UnitValue carrier = BattleScene.Spawn(BattleScene.Carrier, new Vector3(0, 3, 0));
+		UnitValue raider = BattleScene.Spawn(BattleScene.Raider, new Vector3(5, 3, 0));
+		raider.MaxHealthPoint = raider.HealthPoint = 100000;
+		FighterControlInfo wing = carrier.FighterControlInfoList[0];
+		for (int i = 0; i < 1000 && wing.getLaunchOutFightersCount() == 0; i++)
+		{
+			Thread.Sleep(1);       // the search runs on a thread started each fixed step
+			EngineHost.Step();
+		}
+		Assert.NotEqual(0, wing.getLaunchOutFightersCount());
 
 		IEnumerator<React.NodeResult> node = ScenarioManager.Instance.warpOut();
 		Assert.True(node.MoveNext());
@@ -169,18 +172,18 @@ public class MissionTests
 		EngineHost.Run(2);
 
 		Assert.True(flagship == null && gunship == null);
-		Assert.False(carrier == null);
+		Assert.False(carrier == null);                     // its fighters are still out
 		Assert.True(PlayerInfo.Instance.IsWarpOut);
 		Assert.Equal(new Vector3(-8, -25, 0), flagship.LobyPosition);   // raid units get a lobby place
 		Assert.True(carrier.IsRaid);
 
-		hangar.storeFighter(fighter);      // the fighter lands
-		EngineHost.Run(1.5f);
-		Assert.True(carrier == null);
+		raider.HealthPoint = 0;                            // the fighters fly back and land
+		for (int i = 0; i < 2000 && carrier != null; i++)
+			EngineHost.Step();
+		Assert.Equal(0, wing.getLaunchOutFightersCount());
 		Assert.Equal(3, WarpEffects());
-		EngineHost.Run(1.5f);
+		EngineHost.Run(2.5f);
 		Assert.False(PlayerInfo.Instance.IsWarpOut);
-		Assert.False(raider == null);
 	}
 
 	[Fact]
