@@ -11,7 +11,7 @@ public class CombatTests
 	static readonly FieldInfo sSearchThread = typeof(GameManager).GetField("mThread", BindingFlags.NonPublic | BindingFlags.Instance);
 
 	// n frames; after each, the search thread the frame started is let finish (bounded), as a frame's time would.
-	static void Frames(int n)
+	internal static void Frames(int n)
 	{
 		for (int i = 0; i < n; i++)
 		{
@@ -22,13 +22,13 @@ public class CombatTests
 		}
 	}
 
-	static void Seconds(float seconds)
+	internal static void Seconds(float seconds)
 	{
 		Frames((int)Math.Round(seconds / 0.02f));
 	}
 
 	// Frames until the condition holds (at most the seconds given); the simulated seconds it took.
-	static float Until(Func<bool> condition, float maxSeconds = 10f)
+	internal static float Until(Func<bool> condition, float maxSeconds = 10f)
 	{
 		float start = Time.time;
 		for (int i = 0; i < maxSeconds / 0.02f && !condition(); i++)
@@ -37,7 +37,7 @@ public class CombatTests
 		return Time.time - start;
 	}
 
-	static UnitValue Spawn(string row, float x, float y, bool armed = true)
+	internal static UnitValue Spawn(string row, float x, float y, bool armed = true)
 	{
 		UnitValue unit = BattleScene.Spawn(row, new Vector3(x, y, 0));
 		if (!armed)
