@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // J12: building ships from a build button and a field tap; the build tabs, the upgrade, the tag counts.
 public class BuildTests
@@ -17,13 +18,6 @@ public class BuildTests
 		build.Prefab = prefab;
 		build.BuildUnit = buildUnit;
 		return build;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 
 	static float Cover(BuildButton build)

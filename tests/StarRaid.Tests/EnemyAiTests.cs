@@ -6,6 +6,7 @@ using System.Threading;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 using Object = UnityEngine.Object;
 
 // J15: the enemy AI. EnemyMainAI's grid is made on a thread that first sleeps a real second; the PlayMaker
@@ -34,13 +35,6 @@ public class EnemyAiTests
 		setUp(ai);
 		go.SetActive(true);
 		return ai;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 using TeamSide = UnitValue.TeamSide;
 
 // J22: the HUD of a battle (BattleScene), on ships built as a unit prefab carries its HUD parts.
@@ -23,13 +24,6 @@ public class HudTests
 		value.MaxEnergyPoint = value.EnergyPoint = 0;
 		value.DamageNumberPrefab = damageNumber;
 		return Object.Instantiate(prefab, position, Quaternion.identity).GetComponent<UnitValue>();
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 
 	// The comment text under HUDRoot (Refs.PlayerCommentText): UnitHUD with three gauges, each fading by a TweenAlpha.

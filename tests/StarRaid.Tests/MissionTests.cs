@@ -6,6 +6,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static SceneObjects;
 
 // J20: mission flow. The map icon briefs a mission, the next scene loads after saving, the lobby records a
 // cleared mission and shows the result, units warp out at the end, a destroyed unit recovers.
@@ -17,18 +18,6 @@ public class MissionTests
 		BattleScene.Build();
 		SceneManager.activeSceneName = sceneName;
 		SaveLoadManager.Instance.LoadSaveData(null);
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
-
-	static UILabel Label(GameObject parent, string name)
-	{
-		return Child(parent, name).AddComponent<UILabel>();
 	}
 
 	static int WarpEffects()

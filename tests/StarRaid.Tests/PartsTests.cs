@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // J18: ship parts. A gunship with an engine slot (two levels of one engine part, bought with TP) and an armour
 // slot (one part bought with SherRayn); in the lobby its trigger, icons and dialogs buy, equip and upgrade them,
@@ -111,18 +112,6 @@ public class PartsTests
 		parts.Credit = credit;
 		level.PartsList.Add(parts);
 		return parts;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
-
-	static UILabel Label(GameObject parent, string name)
-	{
-		return Child(parent, name).AddComponent<UILabel>();
 	}
 
 	// a UI prefab whose widget fields are children of its own (a GameObject field gets Prev/Next labels)

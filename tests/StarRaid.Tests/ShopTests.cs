@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // J19: the shop. The billing stand-in answers every purchase unpaid unless the test itself marks it paid.
 public class ShopTests
@@ -17,18 +18,6 @@ public class ShopTests
 		alert.AddComponent<AlertDialog>();
 		Child(alert, "Message").AddComponent<UILabel>();
 		managers.AddComponent<GameManager>().AlertDialogPrefab = alert;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
-
-	static UILabel Label(GameObject parent, string name)
-	{
-		return Child(parent, name).AddComponent<UILabel>();
 	}
 
 	// the alert dialogs shown so far, by message
