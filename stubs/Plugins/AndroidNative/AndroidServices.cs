@@ -1,5 +1,5 @@
 // Stands in for Stan's Android Native plug-in: Google Analytics, toasts and native message boxes.
-// Nothing is shown or sent; each call is recorded for the host to read.
+// Nothing is shown or sent; analytics and toasts record each call for the host to read.
 using System.Collections.Generic;
 
 public class AndroidGoogleAnalytics : SA_Singleton<AndroidGoogleAnalytics>
@@ -41,18 +41,8 @@ public class AndroidToast
 
 public class AndroidMessage
 {
-	// stand-in only: every message box made
-	public static readonly List<AndroidMessage> Created = new List<AndroidMessage>();
-
-	public string title;
-	public string message;
-
 	public static AndroidMessage Create(string title, string message)
 	{
-		AndroidMessage popup = new AndroidMessage();
-		popup.title = title;
-		popup.message = message;
-		Created.Add(popup);
-		return popup;
+		return new AndroidMessage();
 	}
 }

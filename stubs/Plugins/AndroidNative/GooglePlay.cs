@@ -8,9 +8,7 @@ using UnityEngine;
 
 public enum GPConnectionState
 {
-	STATE_UNCONFIGURED,
 	STATE_CONNECTED,
-	STATE_CONNECTING,
 	STATE_DISCONNECTED
 }
 

@@ -1,7 +1,7 @@
 // Stands in for Stan's iOS Native plug-in: StoreKit in-app purchases (IOSInAppPurchaseManager, ISN_Result,
 // ISN_Error, IOSStoreKitResult, IOSStoreKitRestoreResult, IOSStoreKitVerificationResponse, InAppPurchaseState)
 // and IOSNativePopUpManager. The store loads the product ids the game adds; every purchase answers unpaid
-// (a Failed transaction) unless the host's own MarkPaid(productId) paid for it first. Pop-ups are recorded.
+// (a Failed transaction) unless the host's own MarkPaid(productId) paid for it first. Pop-ups show nothing.
 using System;
 using System.Collections.Generic;
 
@@ -120,11 +120,7 @@ public class IOSInAppPurchaseManager : ISN_Singleton<IOSInAppPurchaseManager>
 
 public class IOSNativePopUpManager
 {
-	// stand-in only: every message shown, as "title: message"
-	public static readonly List<string> Shown = new List<string>();
-
 	public static void showMessage(string title, string message)
 	{
-		Shown.Add(title + ": " + message);
 	}
 }

@@ -8,7 +8,6 @@ public class HUDText : MonoBehaviour
 	public class Entry
 	{
 		public float time;
-		public float stay;
 		public float val;
 		public string text;
 		public Color color;
@@ -45,7 +44,6 @@ public class HUDText : MonoBehaviour
 		}
 		Entry ne = new Entry();
 		ne.time = time;
-		ne.stay = stayDuration;
 		ne.val = val;
 		ne.color = c;
 		ne.text = isNumeric ? numberText(val) : obj.ToString();

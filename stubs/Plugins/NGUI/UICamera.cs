@@ -7,8 +7,6 @@ public class UICamera : MonoBehaviour
 	{
 		World_3D,
 		UI_3D,
-		World_2D,
-		UI_2D,
 	}
 
 	public EventType eventType = EventType.UI_3D;

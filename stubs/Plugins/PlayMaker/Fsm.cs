@@ -1,5 +1,5 @@
 // Plain stand-in for PlayMaker's Fsm: holds the FSM's variables and the name of its active state. No states
-// run here: the active state is what the host sets (stand-in only setter).
+// run here: the active state's name stays empty.
 using System;
 using UnityEngine;
 
@@ -13,6 +13,6 @@ namespace HutongGames.PlayMaker
 
 		public FsmVariables Variables { get { return variables; } }
 
-		public string ActiveStateName { get { return activeStateName; } set { activeStateName = value; } }
+		public string ActiveStateName { get { return activeStateName; } }
 	}
 }

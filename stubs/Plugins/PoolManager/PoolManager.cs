@@ -14,8 +14,6 @@ namespace PathologicalGames
 	{
 		readonly Dictionary<string, SpawnPool> mPools = new Dictionary<string, SpawnPool>();
 
-		public SpawnPool this[string poolName] { get { return mPools[poolName]; } }
-
 		public bool ContainsKey(string poolName)
 		{
 			SpawnPool pool;

@@ -18,8 +18,6 @@ namespace Unity.IO.Compression
 			mBuffer = output;
 		}
 
-		internal int BytesWritten { get { return mPos; } }
-
 		internal int FreeBytes { get { return mBuffer.Length - mPos; } }
 
 		// bytes the pending bits may still take (as the library counts it: whole bytes plus one)
