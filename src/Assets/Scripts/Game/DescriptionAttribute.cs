@@ -4,10 +4,7 @@ using System;
 [AttributeUsage(AttributeTargets.Field)]
 public class DescriptionAttribute : Attribute
 {
-    public string Description;
-
     public DescriptionAttribute(string description)
     {
-        Description = description;
     }
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// 플레이어 유닛이 만들어질 때마다(PlayerInfo.addPlayerUnit) 알림을 받는다.
 /// 이름이 UnitName 인 유닛(비어 있으면 모든 유닛)이 만들어지면 FSM 에 EventName 을 보낸다.
-/// 시나리오별 관찰자는 이 클래스를 상속하여 onUnitMaked 를 바꾼다.
 /// </summary>
 public class UnitMakingObserver : MonoBehaviour
 {
@@ -13,7 +12,7 @@ public class UnitMakingObserver : MonoBehaviour
     public string UnitName = string.Empty;
     public string EventName = "OnUnitMaked";
 
-    protected virtual void Awake()
+    void Awake()
     {
         Instance = this;
         if (Receiver == null)
@@ -30,7 +29,7 @@ public class UnitMakingObserver : MonoBehaviour
         }
     }
 
-    protected virtual void onUnitMaked(Transform unit)
+    void onUnitMaked(Transform unit)
     {
         if (UnitName.Length > 0)
         {
