@@ -1,8 +1,7 @@
 // A plain stand-in for the Unity engine (part of StarRaid's build; renders nothing, plays no sound):
 // Animator keeps its parameters and triggers, Animation its playing and queued clip names; nothing
 // animates. Host members (stand-in only): Animator.IsTriggerSet(name), Animator.TriggerCount(name);
-// Animation.playingClip, Animation.queuedClips, Animation.EndClip() (the playing clip ends, the next
-// queued one starts).
+// Animation.playingClip, Animation.queuedClips.
 using System;
 using System.Collections.Generic;
 
@@ -54,9 +53,7 @@ namespace UnityEngine
 
 	public sealed class AnimationState
 	{
-		internal AnimationState(string name) { this.name = name; }
-
-		public string name { get; private set; }
+		internal AnimationState() { }
 	}
 
 	public sealed class Animation : Behaviour
@@ -83,7 +80,7 @@ namespace UnityEngine
 				mPlaying = animation;
 			else
 				Queued.Add(animation);
-			return new AnimationState(animation);
+			return new AnimationState();
 		}
 
 		public bool IsPlaying(string name) { return mPlaying != null && mPlaying == name; }
@@ -92,17 +89,6 @@ namespace UnityEngine
 		{
 			mPlaying = null;
 			Queued.Clear();
-		}
-
-		// Stand-in only: the playing clip reaches its end; the next queued clip starts.
-		public void EndClip()
-		{
-			if (Queued.Count > 0) {
-				mPlaying = Queued[0];
-				Queued.RemoveAt(0);
-			} else {
-				mPlaying = null;
-			}
 		}
 	}
 }

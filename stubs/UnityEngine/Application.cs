@@ -13,24 +13,14 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		Android = 11
 	}
 
 	public enum SystemLanguage
 	{
-		Chinese = 6,
 		English = 10,
-		French = 14,
-		German = 15,
-		Japanese = 22,
-		Korean = 23,
-		Unknown = 42
+		Korean = 23
 	}
 
 	public static class Application
@@ -145,7 +135,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
 			object value;

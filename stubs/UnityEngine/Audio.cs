@@ -7,16 +7,13 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		// Stand-in only: a clip the host makes (to register as a resource or set on a source).
+		// Stand-in only: a clip the host makes (to register as a resource).
 		public AudioClip() { }
 	}
 
 	public sealed class AudioSource : Behaviour
 	{
-		[SerializeField] AudioClip mClip;
 		[NonSerialized] int mPlayCount;
-
-		public AudioClip clip { get { return mClip; } set { mClip = value; } }
 
 		// Stand-in only: how many times Play was called.
 		public int playCount { get { return mPlayCount; } }

@@ -46,14 +46,6 @@ namespace UnityEngine
 			shader = Shader.Find(name);
 		}
 
-		public Material(Material source)
-		{
-			shader = source.shader;
-			name = source.name;
-			foreach (var pair in source.mProperties)
-				mProperties[pair.Key] = pair.Value;
-		}
-
 		public Shader shader { get; set; }
 
 		public Color color
@@ -83,16 +75,12 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; protected set; }
-		public virtual int height { get; protected set; }
 	}
 
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
 		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5
+		RGBA32 = 4
 	}
 
 	public sealed class Texture2D : Texture
@@ -103,13 +91,8 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain)
 		{
-			this.width = width;
-			this.height = height;
-			this.format = format;
 			mPixels = new Color[width * height];
 		}
-
-		public TextureFormat format { get; private set; }
 
 		public void SetPixels(Color[] colors)
 		{

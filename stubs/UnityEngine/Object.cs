@@ -80,16 +80,6 @@ namespace UnityEngine
 
 		// ---- Instantiate: clones the whole GameObject tree (see EngineHost.Clone).
 
-		public static Object Instantiate(Object original)
-		{
-			return EngineHost.Clone(original, null, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return EngineHost.Clone(original, position, rotation);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)EngineHost.Clone(original, null, null);

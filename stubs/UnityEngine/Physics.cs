@@ -42,9 +42,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics
@@ -64,7 +62,6 @@ namespace UnityEngine
 				if (!found || distance < hitInfo.distance) {
 					hitInfo.collider = collider;
 					hitInfo.distance = distance;
-					hitInfo.point = ray.GetPoint(distance);
 					found = true;
 				}
 			}

@@ -13,7 +13,6 @@ namespace UnityEngine
 		[SerializeField] bool mReceiveShadows = true;
 		[SerializeField] int mSortingOrder;
 		[SerializeField] Bounds mLocalBounds;
-		[SerializeField] Material mSharedMaterial;
 		[NonSerialized] Material mMaterial;
 
 		public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
@@ -26,19 +25,13 @@ namespace UnityEngine
 
 		public Bounds bounds { get { return WorldBounds.Of(transform, localBounds); } }
 
-		public Material sharedMaterial
-		{
-			get { return mMaterial != null ? mMaterial : mSharedMaterial; }
-			set { mSharedMaterial = value; mMaterial = null; }
-		}
-
-		// As in Unity: the first read makes this renderer's own copy of the shared material.
+		// As in Unity: the first read makes this renderer's own instance of the default material.
 		public Material material
 		{
 			get {
 				if (mMaterial == null) {
-					mMaterial = mSharedMaterial != null ? new Material(mSharedMaterial) : new Material(Shader.Find("Standard"));
-					mMaterial.name = (mSharedMaterial != null ? mSharedMaterial.name : "Default-Material") + " (Instance)";
+					mMaterial = new Material(Shader.Find("Standard"));
+					mMaterial.name = "Default-Material (Instance)";
 				}
 				return mMaterial;
 			}
@@ -69,13 +62,9 @@ namespace UnityEngine
 	{
 		[SerializeField] bool mUseWorldSpace = true;
 		[SerializeField] List<Vector3> mPositions = new List<Vector3>();
-		[SerializeField] float mStartWidth = 1f;
-		[SerializeField] float mEndWidth = 1f;
 
 		public bool useWorldSpace { get { return mUseWorldSpace; } set { mUseWorldSpace = value; } }
 		public int positionCount { get { return mPositions.Count; } }
-		public float startWidth { get { return mStartWidth; } set { mStartWidth = value; } }
-		public float endWidth { get { return mEndWidth; } set { mEndWidth = value; } }
 
 		public void SetVertexCount(int count)
 		{
@@ -94,11 +83,7 @@ namespace UnityEngine
 
 		public Vector3 GetPosition(int index) { return mPositions[index]; }
 
-		public void SetWidth(float start, float end)
-		{
-			mStartWidth = start;
-			mEndWidth = end;
-		}
+		public void SetWidth(float start, float end) { }
 	}
 
 	public sealed class TrailRenderer : Renderer
