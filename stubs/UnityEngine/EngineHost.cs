@@ -7,7 +7,8 @@
 // AddComponent runs Awake and OnEnable at once (on an active object), Start comes at the next Step, in
 // the order the components were added. A prefab is EngineHost.CreatePrefab(name): parent its children
 // to it (child.transform.parent = prefab.transform) before adding their components, so nothing of it
-// runs; Instantiate(prefab) then gives the live copy. Step(n) runs n frames of 0.02 s; Run(seconds)
+// runs; Instantiate(prefab) then gives the live copy. Step(n) runs n frames of 0.02 s (FixedUpdate, Update,
+// coroutines, then OnPostRender on the behaviours of each enabled camera's object); Run(seconds)
 // the frames of that time. A destroyed object compares equal to null after the frame's end.
 using System;
 using System.Collections;
@@ -111,6 +112,9 @@ namespace UnityEngine
 					Call(mb, "Update");
 			sPhase++;
 			ResumeCoroutines(false);
+			foreach (MonoBehaviour mb in Snapshot())
+				if (IsRunning(mb) && mb.mStarted && mb.GetComponent<Camera>() is Camera camera && camera.enabled)
+					Call(mb, "OnPostRender");
 			EndFrameRest();
 			RunPendingDestroys();
 		}

@@ -58,7 +58,7 @@ public class BuildTests
 		Assert.Equal(build.transform, GameManager.Instance.SelectedBuildButton);
 		Assert.True(build.transform.Find("Selected").gameObject.activeSelf);
 
-		GameManager.Instance.OnFieldTab(new Vector3(3f, 2f, 0f));
+		TapField(new Vector3(3f, 2f, 0f));
 		Assert.Equal(15f, resource.CurrentResource);
 		Assert.Null(GameManager.Instance.SelectedBuildButton);
 		Assert.False(build.transform.Find("Selected").gameObject.activeSelf);
@@ -79,7 +79,7 @@ public class BuildTests
 		EngineHost.Step();
 		Assert.Equal(0f, Cover(build));
 		build.OnClick();
-		GameManager.Instance.OnFieldTab(Vector3.zero);
+		TapField(Vector3.zero);
 		Assert.Equal(1f, Cover(build));
 
 		EngineHost.Run(1.5f);
@@ -109,7 +109,7 @@ public class BuildTests
 		build.OnClick();                                         // the zones show while a build button is chosen
 		Transform zone = region.transform.Find("warpRegionZone");
 		Assert.True(zone.gameObject.activeSelf);
-		GameManager.Instance.OnFieldTab(new Vector3(2f, 0f, 0f));
+		TapField(new Vector3(2f, 0f, 0f));
 		EngineHost.Run(0.2f);
 		Assert.Equal(50f, resource.CurrentResource);
 		Assert.Empty(Ships(BattleScene.Gunship));
@@ -117,7 +117,7 @@ public class BuildTests
 		Assert.Null(GameManager.Instance.SelectedBuildButton);
 
 		build.OnClick();
-		GameManager.Instance.OnFieldTab(new Vector3(11f, 2f, 0f));
+		TapField(new Vector3(11f, 2f, 0f));
 		EngineHost.Run(0.2f);
 		Assert.Equal(40f, resource.CurrentResource);
 		Assert.Equal(new Vector3(11f, 2f, 0f), Assert.Single(Ships(BattleScene.Gunship)).transform.position);
@@ -140,7 +140,7 @@ public class BuildTests
 		Assert.Equal(buildUnit.TargetUnitPrefab, build.Prefab);
 
 		build.OnClick();
-		GameManager.Instance.OnFieldTab(new Vector3(-4f, 1f, 0f));
+		TapField(new Vector3(-4f, 1f, 0f));
 		EngineHost.Run(0.2f);
 		BuildUnit building = Object.FindObjectOfType<BuildUnit>();
 		Assert.Equal(new Vector3(-4f, 1f, 0f), building.transform.position);

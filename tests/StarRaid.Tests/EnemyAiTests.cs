@@ -214,11 +214,16 @@ public class EnemyAiTests
 			level.MaxHealth.IsUse = true;
 			level.Defence.IsUse = true;
 		}
+		LaserWeaponLevelData laser = new LaserWeaponLevelData();
+		laser.Target = raider.gameObject.AddComponent<LaserWeapon>();
+		laser.Damage.IsUse = true;
+		raider.GetComponent<LevelController>().LaserWeaponLevelDataList.Add(laser);
 		EngineHost.Step();
 
 		Assert.Equal(88f, raider.MaxHealthPoint, 3);        // 80 + 5% a level
 		Assert.Equal(88f, raider.HealthPoint, 3);
 		Assert.Equal(1.1f, raider.Defence, 3);
+		Assert.Equal(5.5f, laser.Target.Damage, 3);
 		Assert.Equal(120f, gunship.MaxHealthPoint);          // a player ship keeps its level 0
 		Assert.Null(raider.GetComponent<LevelController>());
 	}

@@ -153,9 +153,9 @@ public class HudTests
 		EngineHost.Step();
 		Assert.False(enemy.unit.HPBar.gameObject.activeSelf);
 
-		// a camera's render draws the bars of the units that can show one: the player's only
+		// the camera's render in a frame draws the bars of the units that can show one: the player's only
 		HpBarDrawer drawer = Camera.main.gameObject.AddComponent<HpBarDrawer>();
-		Camera.main.gameObject.SendMessage("OnPostRender", null, SendMessageOptions.RequireReceiver);
+		EngineHost.Step();
 		Vector3 bar = player.transform.position + player.HPBarPos;
 		var quads = GL.vertices.Where(v => v.mode == GL.QUADS).ToArray();
 		Assert.Equal(8, quads.Length);                                    // shield and hp quads

@@ -75,6 +75,28 @@ public class MissionTests
 		Assert.Equal(1, SaveLoadManager.Instance.getSaveData().VersionCode);
 	}
 
+	[Fact]
+	public void LeavingABattleWhileItsSearchPassRunsStillSavesAndLoadsTheNextScene()
+	{
+		Scene("Battle");
+		for (int i = 0; i < 200; i++)              // a 400-unit battle: the search pass outlives the step that starts it
+		{
+			BattleScene.Spawn(BattleScene.Gunship, new Vector3(i % 20, i / 20, 0));
+			BattleScene.Spawn(BattleScene.Raider, new Vector3(i % 20, 12 + i / 20, 0));
+		}
+		GameManager.NextSceneName = "Mission02";
+		EngineHost.Step();
+		Thread.Sleep(300);                         // the first pass ends; the next step starts a new one
+		EngineHost.Step();
+
+		GameManager.Instance.LoadNextScene();
+
+		Assert.Equal("Mission02", SceneManager.requestedSceneName);
+		EngineHost.Reset();
+		SaveLoadTests.Load();
+		Assert.Equal(1, SaveLoadManager.Instance.getSaveData().VersionCode);
+	}
+
 	MissionSuccess mSuccess;
 	MissionFailed mFailed;
 

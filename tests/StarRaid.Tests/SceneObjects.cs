@@ -14,4 +14,12 @@ static class SceneObjects
 	{
 		return Child(parent, name).AddComponent<UILabel>();
 	}
+
+	// A tap on the field at a world point, as NGUI sends it: OnClick to the field's object with the screen point in Input.
+	public static void TapField(Vector3 world)
+	{
+		Vector3 viewport = Camera.main.WorldToViewportPoint(world);
+		Input.mousePosition = new Vector3(viewport.x * Screen.width, viewport.y * Screen.height, 0);
+		FieldScroll.Instance.gameObject.SendMessage("OnClick", null, SendMessageOptions.RequireReceiver);
+	}
 }

@@ -1,8 +1,9 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
-// J14: skills chosen with a skill button (UnitSkillLayout) and used by a field tap (GameManager.OnFieldTab ->
+// J14: skills chosen with a skill button (UnitSkillLayout) and used by a field tap (FieldScroll.OnClick -> GameManager.OnFieldTab ->
 // Unit.onFieldTab). The button choice itself and FieldTabAndInActive are in GameUiTests.
 public class SkillTests
 {
@@ -54,7 +55,7 @@ public class SkillTests
 		Choose(ship, skill);
 
 		Vector3 tap = new Vector3(3f, 6f, 0f);
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		MissileUnit[] torpedoes = Object.FindObjectsOfType<MissileUnit>();
 		Assert.Equal(new[] { new Vector3(-0.5f, 0f, 0f), new Vector3(0.5f, 0f, 0f) },
 			torpedoes.Select(t => t.transform.position).OrderBy(p => p.x));
@@ -67,7 +68,7 @@ public class SkillTests
 		Assert.Equal(2f, skill.CurrentDelay);
 		Assert.Equal(0, ship.unit.CurrentSkillIndex);             // FieldTab: stays chosen
 
-		GameManager.Instance.OnFieldTab(tap);                    // delayed now
+		TapField(tap);                    // delayed now
 		Assert.Equal(2, Object.FindObjectsOfType<MissileUnit>().Length);
 	}
 
@@ -90,14 +91,14 @@ public class SkillTests
 		flagship.unit.flagShip.addUnderCommandUnit(member.transform);
 		Choose(flagship, skill);
 
-		GameManager.Instance.OnFieldTab(new Vector3(6f, 0f, 0f)); // beyond WarpRangeRadius: nothing happens
+		TapField(new Vector3(6f, 0f, 0f)); // beyond WarpRangeRadius: nothing happens
 		EngineHost.Run(1f);
 		Assert.Equal(0f, flagship.transform.position.x, 1);
 		Assert.Equal(100f, flagship.EnergyPoint);
 		Assert.Equal(-1, flagship.unit.CurrentSkillIndex);
 
 		UnitSkillLayout.Instance.OnSkillButton(UnitSkillLayout.Instance.SkillButtonList[0].gameObject);
-		GameManager.Instance.OnFieldTab(new Vector3(3f, 3f, 0f));
+		TapField(new Vector3(3f, 3f, 0f));
 		Assert.Equal(60f, flagship.EnergyPoint);
 		Assert.Equal(4f, skill.CurrentDelay);
 		EngineHost.Run(0.4f);
@@ -131,24 +132,24 @@ public class SkillTests
 		Vector3 tap = new Vector3(2f, 2f, 0f);
 
 		skill.CurrentDelay = 0.5f;                               // each refusal, no step between
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		skill.CurrentDelay = 0f;
 		skill.CurrentChargingCount = 0.5f;
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		skill.CurrentChargingCount = 3f;
 		ship.EnergyPoint = 20f;
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		ship.EnergyPoint = 100f;
 		resource.CurrentResource = 10f;
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		resource.CurrentResource = 50f;
 		ship.unit.StunRemainTime = 1f;
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		ship.unit.StunRemainTime = 0f;
 		Assert.Equal(0, animator.TriggerCount("Raise"));
 		Assert.False(shield.activeSelf);
 
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		Assert.Equal(1, animator.TriggerCount("Raise"));
 		Assert.True(shield.activeSelf);                          // the animator's object is switched on
 		Assert.Equal(70f, ship.EnergyPoint);
@@ -162,13 +163,13 @@ public class SkillTests
 		Assert.Equal(70f + 10 * ship.EnergyRegenPointPerTick, ship.EnergyPoint, 3);
 		EngineHost.Run(1.1f);
 		Assert.Equal(3f, skill.CurrentChargingCount);
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		Assert.Equal(2, animator.TriggerCount("Raise"));
 
 		Object.Destroy(resource);                                // a resource skill needs the ResourceManager
 		EngineHost.Run(1.1f);
 		float energy = ship.EnergyPoint;
-		GameManager.Instance.OnFieldTab(tap);
+		TapField(tap);
 		Assert.Equal(2, animator.TriggerCount("Raise"));
 		Assert.Equal(energy, ship.EnergyPoint);
 	}

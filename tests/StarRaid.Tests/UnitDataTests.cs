@@ -55,7 +55,7 @@ public class UnitDataTests
 			new[] { "UNITNAME", "Cruiser", "GRADE", "GRAND_SHIP", "SIDE", "1", "HEALTHPOINT", "250", "MAXHEALTHPOINT", "300",
 				"SHIELDPOINT", "40", "DEFENCE", "3", "AVOIDRATE", "0.1", "SEEKRANGE", "6", "MOVESPEED", "1.5", "ROTATESPEED", "2",
 				"ACCELERATION", "0.5", "DECELERATION", "0.7", "INITMOVETYPE", "1", "SHIPCONTROLTYPE", "0", "INDIRECTDAMAGE", "true",
-				"DESTROYEFFECT", "fx/boom", "SHIPRANGECIRCLELINK", "sight", "SKILLLINK", "torpedo",
+				"DESTROYEFFECT", "fx/boom", "HULLMINALPHAHPPERCENT", "0.35", "SHIPRANGECIRCLELINK", "sight", "SKILLLINK", "torpedo",
 				"NORMALATTACKLINK", "gunA, gunB", "LASERATTACKLINK", "beam ghost", "LAUNCHERATTACKLINK", "P01_Torpedo_V2_ATKer_01",
 				"PROXIMITYATTACKLINK", "P01_Torpedo_V2_ATKer_Proximity", "FIGHTERCONTROLLINK", "hangar", "REPAIRLINK", "P01_Repair_1" },
 			new[] { "GRADE", "PLATFORM", "HEALTHPOINT", "30", "NORMALATTACKLINK", "gunA" });
@@ -101,6 +101,7 @@ public class UnitDataTests
 		Assert.Equal(UnitValue.TeamSide.ENEMY, cruiser.Side);
 		Assert.Equal(Movement.MOVE.FowardNonStopMove, cruiser.InitMoveType);
 		Assert.Equal(UnitValue.ShipType.FlagShip, cruiser.ShipControlType);
+		Assert.Equal(0.35f, cruiser.HullMinAlphaHP_Percent);
 		Assert.Same(boom.transform, cruiser.DestroyEffect);
 
 		ShipRangeCircle circle = Assert.Single(cruiser.ShipRangeCircleList);

@@ -161,6 +161,9 @@ public class LevelController : MonoBehaviour {
             for (int i = 0; i < LauncherWeaponLevelDataList.Count; i++) {
                 LauncherWeaponLevelDataList[i].setLevel(CurrentLevel);
             }
+            for (int i = 0; i < LaserWeaponLevelDataList.Count; i++) {
+                LaserWeaponLevelDataList[i].setLevel(CurrentLevel);
+            }
         }
 
         Destroy(this);

@@ -204,6 +204,7 @@ public class FieldScroll : MonoBehaviour
 			{
 				MultiSelection.clear();
 			}
+			GameManager.Instance.OnFieldTab(FollowCamera.ScreenToWorldPoint(Input.mousePosition));
 			return;
 		}
 		

@@ -724,6 +724,7 @@ public class UnitValue : MonoBehaviour
         fillObject(this, typeof(UnitValue), defaultValue, typeof(GoogleFu.UnitListRow));
         Grade = getShipGradeByString(defaultValue._GRADE.ToString());
         Side = (TeamSide)defaultValue._SIDE;
+        HullMinAlphaHP_Percent = defaultValue._HULLMINALPHAHPPERCENT;
         LobyPosition = Vector3.zero;
         BattlePosition = Vector3.zero;
 

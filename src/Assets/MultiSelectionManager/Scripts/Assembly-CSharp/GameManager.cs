@@ -255,9 +255,10 @@ public class GameManager : MonoBehaviour
 	
 	public void LoadNextScene()
 	{
-		if(mThread != null)
+		Thread thread = mThread;
+		if(thread != null)
 		{
-			mThread.Abort();
+			thread.Join();
 			mThread = null;
 		}
 		SaveLoadManager.SaveSaveData();
