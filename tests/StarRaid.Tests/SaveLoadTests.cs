@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -35,7 +34,7 @@ public class SaveLoadTests
 		return Application.persistentDataPath = sLast;
 	}
 
-	// A SaveLoadManager loaded as the title scene loads it (Google Play never connects: the file only).
+	// A SaveLoadManager loaded as the title scene loads it, offline: the file only.
 	public static SaveLoadManager Load()
 	{
 		SaveLoadManager manager = new GameObject("SaveLoadManager").AddComponent<SaveLoadManager>();
@@ -43,13 +42,6 @@ public class SaveLoadTests
 		manager.LoadSaveData(() => called = true);
 		Assert.True(called);
 		return manager;
-	}
-
-	static SaveData FromCloud(string text)
-	{
-		MethodInfo load = typeof(SaveLoadManager).GetMethod("loadResultIOS", BindingFlags.NonPublic | BindingFlags.Instance);
-		load.Invoke(SaveLoadManager.Instance, new object[] { text });
-		return SaveLoadManager.Instance.getSaveData();
 	}
 
 	[Fact]
@@ -106,33 +98,40 @@ public class SaveLoadTests
 		Assert.Equal(new[] { "TP_UPDATE", "SR_UPDATE", "SR_UPDATE", "TP_UPDATE" }, hud.ReceivedEvents);
 	}
 
-	[Fact]
-	public void ANewerCloudSaveWinsAndAnOlderOneIsIgnored()
+	// A start on a phone signed in to Google Play: the game's GooglePlayConnect(), then the load.
+	static SaveLoadManager LoadSignedIn()
 	{
-		Load();
+		SaveLoadManager manager = new GameObject("SaveLoadManager").AddComponent<SaveLoadManager>();
+		manager.GooglePlayConnect();
+		bool called = false;
+		manager.LoadSaveData(() => called = true);
+		Assert.True(called);
+		return manager;
+	}
+
+	[Fact]
+	public void ACloudSaveReachesANewStartAndANewerLocalSaveIsKeptOverIt()
+	{
+		LoadSignedIn();                     // no cloud copy yet: the game makes one
 		SaveLoadManager.addTechnicalPoint(100);
-		SaveLoadManager.SaveSaveData();
-		SaveLoadManager.SaveSaveData();     // the local save is at version 2
+		SaveLoadManager.AddClearStage("Mission03");
+		SaveLoadManager.SaveSaveData();     // the file and the cloud, both at version 1
 
-		// an older cloud save in the compressed form
-		SaveData older = new SaveData { TechnicalPoint = 999, VersionCode = 1 };
-		MethodInfo serialize = typeof(SaveLoadManager).GetMethod("SerializeToString", BindingFlags.NonPublic | BindingFlags.Static);
-		Assert.Equal(100, FromCloud((string)serialize.MakeGenericMethod(typeof(SaveData)).Invoke(null, new object[] { older })).TechnicalPoint);
-
-		// a newer one in the old plain base64 form
-		SaveData newer = new SaveData { TechnicalPoint = 2200, VersionCode = 3 };
-		newer.ClearMissionList.Add("Mission03");
-		string plain;
-		using (MemoryStream stream = new MemoryStream())
-		{
-#pragma warning disable SYSLIB0011
-			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, newer);
-#pragma warning restore SYSLIB0011
-			plain = Convert.ToBase64String(stream.ToArray());
-		}
-		FromCloud(plain);
-		Assert.Equal(2200, SaveLoadManager.getTechnicalPoint());
+		EngineHost.Reset();                 // a new start with an empty folder loads the cloud copy
+		FreshDataPath();
+		LoadSignedIn();
+		Assert.Equal(100, SaveLoadManager.getTechnicalPoint());
 		Assert.True(SaveLoadManager.isClearStage("Mission03"));
+
+		EngineHost.Reset();                 // offline, two local saves: version 2 against the cloud's 1
+		Load();
+		SaveLoadManager.addTechnicalPoint(20);
+		SaveLoadManager.SaveSaveData();
+		SaveLoadManager.SaveSaveData();
+		EngineHost.Reset();
+		LoadSignedIn();
+		Assert.Equal(20, SaveLoadManager.getTechnicalPoint());
+		Assert.False(SaveLoadManager.isClearStage("Mission03"));
 	}
 
 	[Fact]

@@ -1,7 +1,9 @@
 // Stands in for Stan's Android Native plug-in: the Google Play Games connection and saved games
 // (GooglePlayConnection, GPConnectionState, GooglePlaySavedGamesManager, GP_Snapshot*, GooglePlayResult,
-// GooglePlayConnectionResult). Google Play is never reached: the connection never becomes
-// STATE_CONNECTED, so the game keeps its saves local; saved-game requests answer at once with a failure.
+// GooglePlayConnectionResult). Google Play is never reached. Sign-in is a plain stand-in: Connect() makes
+// the state STATE_CONNECTED at once, until EngineHost.Reset (a new start is offline until the game calls
+// Connect() again). The saved games are a small working replacement: snapshots (title, data string,
+// modified time) kept in memory for the life of the process, answered at once; there are no conflicts.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,14 +36,20 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 	public static Action ActionPlayerDisconnected = delegate { };
 	public static Action<GooglePlayConnectionResult> ActionConnectionResultReceived = delegate { };
 
+	// the connected instance; destroyed, and so disconnected, by EngineHost.Reset
+	private static GooglePlayConnection _connected;
+
 	public static GPConnectionState State
 	{
-		get { return GPConnectionState.STATE_DISCONNECTED; }
+		get { return _connected != null ? GPConnectionState.STATE_CONNECTED : GPConnectionState.STATE_DISCONNECTED; }
 	}
 
-	// there is no Google Play here: the connection is never made
+	// there is no Google Play here: every sign-in succeeds at once
 	public void Connect()
 	{
+		_connected = this;
+		ActionConnectionResultReceived(new GooglePlayConnectionResult());
+		ActionPlayerConnected();
 	}
 }
 
@@ -55,7 +63,7 @@ public class GP_Snapshot
 {
 	public GP_SnapshotMeta meta = new GP_SnapshotMeta();
 
-	public string stringData { get; private set; }
+	public string stringData { get; internal set; }
 }
 
 public class GP_SpanshotLoadResult : GooglePlayResult
@@ -89,27 +97,43 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 	public static Action<GP_SnapshotConflict> ActionConflict = delegate { };
 	public static Action ActionNewGameSaveRequest = delegate { };
 
+	// the cloud's snapshots by title; they outlive EngineHost.Reset
+	private static readonly Dictionary<string, GP_Snapshot> _snapshots = new Dictionary<string, GP_Snapshot>();
+
 	private readonly List<GP_SnapshotMeta> _availableGameSaves = new List<GP_SnapshotMeta>();
 
 	public List<GP_SnapshotMeta> AvailableGameSaves { get { return _availableGameSaves; } }
 
 	public void LoadAvailableSavedGames()
 	{
-		ActionAvailableGameSavesLoaded(new GooglePlayResult(false));
+		_availableGameSaves.Clear();
+		foreach (GP_Snapshot snapshot in _snapshots.Values)
+		{
+			_availableGameSaves.Add(snapshot.meta);
+		}
+		ActionAvailableGameSavesLoaded(new GooglePlayResult(true));
 	}
 
 	public void LoadSpanshotByName(string name)
 	{
-		ActionGameSaveLoaded(new GP_SpanshotLoadResult(false, null));
+		GP_Snapshot snapshot;
+		bool found = _snapshots.TryGetValue(name, out snapshot);
+		ActionGameSaveLoaded(new GP_SpanshotLoadResult(found, snapshot));
 	}
 
 	public void CreateNewSnapshot(string name, string description, Texture2D coverImage, string spanshotData, long PlayedTime)
 	{
-		ActionGameSaveResult(new GP_SpanshotLoadResult(false, null));
+		GP_Snapshot snapshot = new GP_Snapshot();
+		snapshot.meta.Title = name;
+		snapshot.meta.LastModifiedTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		snapshot.stringData = spanshotData;
+		_snapshots[name] = snapshot;
+		ActionGameSaveResult(new GP_SpanshotLoadResult(true, snapshot));
 	}
 
 	public void DeleteSpanshotByName(string name)
 	{
+		_snapshots.Remove(name);
 	}
 
 	public void ShowSavedGamesUI(string title, int maxNumberOfSavedGamesToShow, bool allowAddButton, bool allowDelete)
