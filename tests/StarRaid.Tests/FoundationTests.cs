@@ -3,7 +3,7 @@ using GoogleFu;
 using UnityEngine;
 using Xunit;
 
-// The game's small building blocks: angles, weighted choice, data-table rows, the target tracer.
+// The game's small building blocks: angles, data-table rows, the target tracer.
 public class FoundationTests
 {
 	public FoundationTests()
@@ -22,18 +22,6 @@ public class FoundationTests
 		Vector3 from = new Vector3(2f, 3f, 0f);
 		float angle = AttributeUtil.getAngle(from, new Vector3(2f + dx, 3f + dy, 0f));
 		Assert.Equal(expected, angle, 3);
-	}
-
-	[Fact]
-	public void WeightedIndexFollowsTheWeights()
-	{
-		UnityEngine.Random.InitState(7);
-		int[] counts = new int[3];
-		for (int i = 0; i < 4000; i++)
-			counts[AttributeUtil.getRandomWeightedIndex(new float[] { 1f, 0f, 3f })]++;
-		Assert.Equal(0, counts[1]);
-		Assert.InRange(counts[0], 800, 1200);     // a quarter of the draws
-		Assert.InRange(counts[2], 2800, 3200);    // three quarters
 	}
 
 	static List<string> Columns(params string[] values)

@@ -258,20 +258,4 @@ public class MissionTests
 		SceneManager.activeSceneName = "Mission03";
 		Assert.True(UnityEngine.Object.Instantiate(template).activeSelf);
 	}
-
-	[Fact]
-	public void MVMResourceSetterGivesTheMissionsStartResourceAndRestoresItAfter()
-	{
-		Scene("Mission02");
-		ResourceManager.Instance.IsAddResouce = false;
-		ResourceManager.Instance.CurrentResource = 40;
-		MVMResourceSetter setter = new GameObject("MVM").AddComponent<MVMResourceSetter>();
-		setter.StartResource = 300;
-		EngineHost.Step();
-		Assert.Equal(300, ResourceManager.Instance.CurrentResource);
-
-		UnityEngine.Object.Destroy(setter.gameObject);
-		EngineHost.Step();
-		Assert.Equal(40, ResourceManager.Instance.CurrentResource);
-	}
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneObjects;
 
 // J10 player orders by touch and J11 fleets and groups: NGUI's messages sent to the touched object while
 // Input.mousePosition holds the screen point, in BattleScene's battle.
@@ -175,7 +176,7 @@ public class TouchTests
 		Assert.Equal(new[] { "OnUnitTap", "OnUnitSelect" }, fsm.ReceivedEvents);
 		Send(ship, "OnPress", false, ship.transform.position);
 		ship.CurrentSkillIndex = 0;
-		GameManager.Instance.OnFieldTab(new Vector3(1, 1, 0));
+		TapField(new Vector3(1, 1, 0));
 		Assert.True(animator.IsTriggerSet("Open"));
 		Assert.Equal("OnFieldTap", fsm.ReceivedEvents.Last());
 
@@ -202,7 +203,7 @@ public class TouchTests
 
 		GameManager.Instance.GameControlActive = false;
 		int events = fsm.ReceivedEvents.Count;
-		GameManager.Instance.OnFieldTab(new Vector3(1, 1, 0));
+		TapField(new Vector3(1, 1, 0));
 		GameManager.Instance.OnUnitTab(ship.transform, ship.transform.position);
 		Assert.Equal(events, fsm.ReceivedEvents.Count);
 	}
@@ -242,6 +243,15 @@ public class TouchTests
 		Assert.Null(escort.underShip.ParentShip);
 		Assert.Empty(flag.flagShip.UnderCommandUnitList);
 		Assert.False(LeaveFleetButton.Instance.gameObject.activeSelf);
+
+		Drag(escort, escort.transform.position, flag.transform.position);   // dropped on the flagship again
+		Assert.Same(flag.transform, escort.underShip.ParentShip);
+		Vector3 far = flag.transform.position - new Vector3(flag.flagShip.getFleetLeaveRange() + 1, 0, 0);
+		Drag(escort, escort.transform.position, far);                        // sent beyond the leave range: it leaves
+		Assert.Null(escort.underShip.ParentShip);
+		Assert.Empty(flag.flagShip.UnderCommandUnitList);
+		EngineHost.Run(10f);
+		Assert.True(Vector2.Distance(escort.transform.position, far) < 0.05f);
 	}
 
 	// NGUI's group buttons: GroupButtons > a holder its UIPlayTween shows (a TweenAlpha of the holder's widget) > the button.

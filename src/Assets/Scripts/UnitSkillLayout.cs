@@ -31,39 +31,6 @@ public class UnitSkillLayout : MonoBehaviour
 		setButtonsActive(false);
 	}
 
-	void Update()
-	{
-		if(mUnit == null)
-		{
-			return;
-		}
-
-		// 스킬 딜레이를 버튼의 Overlay 로 표시
-		List<Skill> skillList = mUnit.unitValue.SkillList;
-		for(int i = 0; i < SkillButtonList.Count && i < skillList.Count; i++)
-		{
-			Transform overlay = SkillButtonList[i].Find("Overlay");
-			if(overlay == null)
-			{
-				continue;
-			}
-			UISprite cover = overlay.GetComponent<UISprite>();
-			if(cover == null)
-			{
-				continue;
-			}
-			Skill skill = skillList[i];
-			if(skill.InitDelay > 0f && skill.CurrentDelay > 0f)
-			{
-				cover.fillAmount = Mathf.Min(skill.CurrentDelay / skill.InitDelay, 1f);
-			}
-			else
-			{
-				cover.fillAmount = 0f;
-			}
-		}
-	}
-
 	public static void Hide()
 	{
 		if(Instance != null)
