@@ -11,14 +11,12 @@ public class GameCoreTests
 	}
 
 	// A ship placed in the scene: a prefab holding only UnitValue, whose Awake builds the unit.
-	static Unit Ship(string name, UnitValue.TeamSide side, Vector3 position, UnitValue.ShipType type = UnitValue.ShipType.NormalShip)
+	static Unit Ship(string name, UnitValue.TeamSide side, Vector3 position)
 	{
 		GameObject prefab = EngineHost.CreatePrefab(name);
 		UnitValue value = prefab.AddComponent<UnitValue>();
 		value.UnitName = name;
 		value.Side = side;
-		value.ShipControlType = type;
-		value.Grade = type == UnitValue.ShipType.FlagShip ? UnitValue.ShipGrade.FLAG_SHIP : UnitValue.ShipGrade.STANDARD_SHIP;
 		value.MoveSpeed = 2f;
 		value.Acceleration = 4f;
 		value.Deceleration = 4f;

@@ -99,14 +99,13 @@ public class SaveLoadTests
 	}
 
 	// A start on a phone signed in to Google Play: the game's GooglePlayConnect(), then the load.
-	static SaveLoadManager LoadSignedIn()
+	static void LoadSignedIn()
 	{
 		SaveLoadManager manager = new GameObject("SaveLoadManager").AddComponent<SaveLoadManager>();
 		manager.GooglePlayConnect();
 		bool called = false;
 		manager.LoadSaveData(() => called = true);
 		Assert.True(called);
-		return manager;
 	}
 
 	[Fact]
