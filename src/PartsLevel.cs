@@ -76,6 +76,9 @@ public class PartsLevel : MonoBehaviour {
     public void PartsUpdate() {
         string partsID = SaveLoadManager.getPartsSetInfo(getUniqueID());
         foreach (Parts parts in PartsList) {
+            if (parts == null) {
+                continue;
+            }
             if (partsID == null || partsID.Length < 1 || parts.getUniqueID().CompareTo(partsID) != 0) {
                 parts.gameObject.SetActive(false);
                 continue;
@@ -126,7 +129,7 @@ public class PartsLevel : MonoBehaviour {
 
         string partsID = SaveLoadManager.getPartsSetInfo(getUniqueID());
         foreach (Parts parts in PartsList) {
-            if (partsID == null || partsID.Length < 1 || parts.getUniqueID().CompareTo(partsID) != 0) {
+            if (parts == null || partsID == null || partsID.Length < 1 || parts.getUniqueID().CompareTo(partsID) != 0) {
                 continue;
             }
             return parts;

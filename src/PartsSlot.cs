@@ -55,15 +55,18 @@ public class PartsSlot : MonoBehaviour {
     public void PartsUpdate() {
         // 슬롯에 레벨을 세팅..
         foreach (PartsLevel level in PartsLevelList) {
-            level.setSlot(this);
+            if (level != null) {
+                level.setSlot(this);
+            }
         }
 
         string partsID = SaveLoadManager.getPartsSetInfo(getUniqueID());
 
         foreach (PartsLevel level in PartsLevelList) {
-            if (level != null) {
-                level.gameObject.SetActive(true);
+            if (level == null) {
+                continue;
             }
+            level.gameObject.SetActive(true);
 
             if (partsID == null || partsID.Length < 1 || level.getUniqueID().CompareTo(partsID) != 0) {
                 level.PartsAllDisable();

@@ -49,6 +49,8 @@ namespace GoogleFu
 				_COLOR.b = xyz[2];
 				if(tmp_COLOR.Length == 4)
 					_COLOR.a = xyz[3];
+				else
+					_COLOR.a = 1.0f;
 			}
 
 			float tmp_RADIUS;

@@ -85,6 +85,11 @@ namespace UnityEngine
 		{
 			return EngineHost.StartCoroutine(this, routine);
 		}
+
+		public void StopAllCoroutines()
+		{
+			EngineHost.StopCoroutines(this);
+		}
 	}
 
 	// What StartCoroutine returns; a coroutine may also yield it to wait for its end.

@@ -496,7 +496,7 @@ namespace UnityEngine
 			return co;
 		}
 
-		static void StopCoroutines(MonoBehaviour mb)
+		internal static void StopCoroutines(MonoBehaviour mb)
 		{
 			lock (sLock)
 			{

@@ -170,6 +170,23 @@ public class HudTests
 		Assert.True(enemy.canShowHPBar());
 	}
 
+	// the HUD root not ready yet: the comment text removes itself, and the enemy's hpbar still follows it with no bar
+	[Fact]
+	public void WithoutAHudRootAnEnemysHpbarStillFollowsIt()
+	{
+		BattleScene.Build();
+		CommentText();
+		HUDRoot.go = null;
+		UnitValue enemy = Ship(TeamSide.ENEMY, Vector3.zero);
+		EngineHost.Step(2);
+		Transform hpbar = GameObject.Find("hpbar").transform;
+
+		enemy.transform.position = new Vector3(3, 2, 0);
+		EngineHost.Step();
+		Assert.Null(enemy.unit.HPBar);
+		Assert.Equal(new Vector3(3, 3, 0), hpbar.position);
+	}
+
 	[Fact]
 	public void ShipSaysItsLinesInABubbleThatStaysBrieflyAfterIt()
 	{

@@ -228,6 +228,20 @@ public class PartsTests
 	}
 
 	[Fact]
+	public void TheSpecificationTableShowsOnlyTheRowsOfTheLastPartShown()
+	{
+		Lobby();
+		PartsDetailDialog dialog = NGUITools.AddChild(LobyUI.Instance.gameObject, mDialogPrefab).GetComponent<PartsDetailDialog>();
+		dialog.set(mLv1);                 // an engine: its speed
+		EngineHost.Run(1);
+		Assert.True(dialog.Specific.MaxSpeed.activeSelf);
+
+		dialog.set(mArmor);               // armour: no speed
+		EngineHost.Run(1);
+		Assert.False(dialog.Specific.MaxSpeed.activeSelf);
+	}
+
+	[Fact]
 	public void TheUpgradeListOpensTheShipDialogWithAnIconPerPartSlot()
 	{
 		Lobby();

@@ -114,6 +114,7 @@ public class SaveLoadTests
 		LoadSignedIn();                     // no cloud copy yet: the game makes one
 		SaveLoadManager.addTechnicalPoint(100);
 		SaveLoadManager.AddClearStage("Mission03");
+		SaveLoadManager.setParts("PlayerGunship_Engine", "PlayerGunship_Engine_Lv2");
 		SaveLoadManager.SaveSaveData();     // the file and the cloud, both at version 1
 
 		EngineHost.Reset();                 // a new start with an empty folder loads the cloud copy
@@ -121,6 +122,7 @@ public class SaveLoadTests
 		LoadSignedIn();
 		Assert.Equal(100, SaveLoadManager.getTechnicalPoint());
 		Assert.True(SaveLoadManager.isClearStage("Mission03"));
+		Assert.Equal("PlayerGunship_Engine_Lv2", SaveLoadManager.getPartsSetInfo("PlayerGunship_Engine"));
 
 		EngineHost.Reset();                 // offline, two local saves: version 2 against the cloud's 1
 		Load();
@@ -131,6 +133,18 @@ public class SaveLoadTests
 		LoadSignedIn();
 		Assert.Equal(20, SaveLoadManager.getTechnicalPoint());
 		Assert.False(SaveLoadManager.isClearStage("Mission03"));
+	}
+
+	[Fact]
+	public void AnOfflineLoadCompletesOnceThoughALaterSaveReachesTheCloud()
+	{
+		SaveLoadManager manager = new GameObject("SaveLoadManager").AddComponent<SaveLoadManager>();
+		int completed = 0;
+		manager.LoadSaveData(() => completed++);
+		manager.GooglePlayConnect();        // signed in later, in the same run
+		SaveLoadManager.SaveSaveData();
+		SaveLoadManager.SaveSaveData();
+		Assert.Equal(1, completed);
 	}
 
 	[Fact]

@@ -119,6 +119,23 @@ public class SettingsTests : IDisposable
 	}
 
 	[Fact]
+	public void AnAlertAndTheMenuClosedByTheirButtonsLeaveNoBackStep()
+	{
+		Scene("Battle");
+		GameObject menuObject = EngineHost.CreatePrefab("Menu");
+		menuObject.AddComponent<MenuRoot>();
+		UnityEngine.Object.Instantiate(menuObject);
+		Press(KeyCode.Tab);
+		GameManager.showAlert("Not enough resource");
+		EngineHost.Step();
+		HUDRoot.go.transform.Find("AlertDialog(Clone)").GetComponent<AlertDialog>().close();
+		MenuRoot.Instance.close();
+
+		Press(KeyCode.Escape);
+		Assert.NotNull(ExitDialog());
+	}
+
+	[Fact]
 	public void ADestroyedBackStepIsSkipped()
 	{
 		Scene("Battle");

@@ -45,7 +45,7 @@ public class BuildButton : MonoBehaviour
 			return;
 		}
 		
-		bool isEnough = ResourceManager.Instance.CurrentResource> ConsumeResource;
+		bool isEnough = ResourceManager.Instance.CurrentResource >= ConsumeResource;
 
 		if (mIsEnough != isEnough) {
 			mIsEnough = isEnough;
@@ -76,12 +76,9 @@ public class BuildButton : MonoBehaviour
 
     public void OnClick()
     {
-		if (GameManager.Instance != null)
+		if (GameManager.Instance == null || !GameManager.Instance.GameControlActive)
 		{
-			if (!GameManager.Instance.GameControlActive)
-			{
-				return;
-			}
+			return;
 		}
 
         if (mCover.fillAmount > 0f || !mIsEnough)

@@ -176,17 +176,18 @@ public class FieldScroll : MonoBehaviour
 		{
 			return;
 		}
-		IsTouchDown = false;
 		
 		if(Input.touchCount > 0)
 		{
 			if (Input.GetTouch(0).phase != TouchPhase.Ended)
 			{
+				IsTouchDown = false;
 				return;
 			}
 		}
 		
 		OnDrag(Vector2.zero);
+		IsTouchDown = false;
 		
 		checkLimit();
 	}

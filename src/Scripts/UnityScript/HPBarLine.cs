@@ -33,7 +33,7 @@ public class HPBarLine : MonoBehaviour
 			return;
 		}
 		
-		if(mTargetUnit.unitValue.IsEnemySide)
+		if(mTargetUnit.unitValue.IsEnemySide && mTargetUnit.HPBar != null)
 		{
 			if(!mTargetUnit.search.isExposed())
 			{

@@ -7,6 +7,13 @@ public class InfoAlert : MonoBehaviour
 	
 	private static string Contents = string.Empty;
 	
+	private string mContents;
+	
+	void Awake()
+	{
+		mContents = Contents;
+	}
+	
 	public static void ShowInfoAlert(string contents)
 	{
 		if(InfoAlertPrefab == null)
@@ -19,7 +26,7 @@ public class InfoAlert : MonoBehaviour
 	
 	private IEnumerator Start()
 	{
-		transform.GetChild(0).GetComponentInChildren<UILabel>().text = Contents;
+		transform.GetChild(0).GetComponentInChildren<UILabel>().text = mContents;
 		
 		yield return new WaitForSeconds(3.0f);
 		

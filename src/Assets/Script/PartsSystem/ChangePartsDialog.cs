@@ -35,6 +35,7 @@ public class ChangePartsDialog : MonoBehaviour {
         {
             Destroy(go);
         }
+        mPartsList.Clear();
         show(mSlot);
     }
 }

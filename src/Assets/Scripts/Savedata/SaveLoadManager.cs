@@ -140,6 +140,7 @@ public class SaveLoadManager : MonoBehaviour
             {
                 resultCallback();
             }
+            this.DownloadSaveResultT = null;
             return;
         }
 
@@ -180,6 +181,7 @@ public class SaveLoadManager : MonoBehaviour
         GooglePlaySavedGamesManager.ActionNewGameSaveRequest -= ActionNewGameSaveRequest;
         GooglePlaySavedGamesManager.ActionGameSaveLoaded -= ActionGameSaveLoaded;
         GooglePlaySavedGamesManager.ActionConflict -= ActionConflict;
+        GooglePlaySavedGamesManager.ActionGameSaveResult -= ActionGameSaveResult;
         
         if (this.DownloadSaveResultT != null)
         {
@@ -769,6 +771,7 @@ public class SaveLoadManager : MonoBehaviour
                 using (System.IO.Stream output = BytesDeCompress(data))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new SaveDataBinder();
                     output.Seek(0, System.IO.SeekOrigin.Begin);
                     return (SaveData)bf.Deserialize(output);
                 }
@@ -786,6 +789,7 @@ public class SaveLoadManager : MonoBehaviour
             using (var stream = new MemoryStream(data))
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new SaveDataBinder();
                 stream.Seek(0, System.IO.SeekOrigin.Begin);
                 return (SaveData)bf.Deserialize(stream);
             }
@@ -856,5 +860,22 @@ public class SaveLoadManager : MonoBehaviour
         }
 
         return outputStream;
+    }
+
+    // クラウドのデータから作るのは SaveData とそのメンバーの型だけ
+    private class SaveDataBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        static readonly Type[] AllowedTypes = { typeof(SaveData), typeof(List<string>), typeof(Dictionary<string, string>),
+            typeof(KeyValuePair<string, string>), Type.GetType("System.Collections.Generic.GenericEqualityComparer`1[[System.String]]") };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName, false);
+            if (type == null || Array.IndexOf(AllowedTypes, type) < 0)
+            {
+                throw new System.Runtime.Serialization.SerializationException("Not save data: " + typeName);
+            }
+            return type;
+        }
     }
 }

@@ -57,6 +57,11 @@ public class SpecificationTable : MonoBehaviour
     public void setParts(Parts prev, Parts next)
     {
         mDisplayCount = 0;
+        StopAllCoroutines();
+        for (int i = 0; i < transform.childCount; ++i)
+        {
+            transform.GetChild(i).gameObject.SetActive(false);
+        }
         setLevel(prev.Name, next.Name);
 
         if (prev.GetComponent<NormalWeapon>() != null)

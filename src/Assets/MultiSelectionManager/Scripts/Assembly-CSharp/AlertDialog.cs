@@ -38,5 +38,9 @@ public class AlertDialog : MonoBehaviour
 	public void close()
 	{
 		Destroy(gameObject);
+		if(GameManager.Instance != null)
+		{
+			GameManager.Instance.popBackStep();
+		}
 	}
 }

@@ -22,7 +22,7 @@ public class MenuRoot : MonoBehaviour
 	
 	public void KeyDown(KeyCode key)
 	{
-		if(mIsOpen)
+		if(mIsOpen && (key == KeyCode.Escape || key == KeyCode.Menu || key == KeyCode.Tab))
 		{
 			close();
 		}

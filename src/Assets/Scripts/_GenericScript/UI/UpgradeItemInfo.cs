@@ -33,7 +33,7 @@ public class UpgradeItemInfo : MonoBehaviour
         GameObject obj = NGUITools.AddChild(LobyUI.Instance.gameObject, this.ShipUpgradeDialog);
 
         shipUpgradeDialog = obj.GetComponent<ShipUpgradeDialog>();
-        shipUpgradeDialog.transform.localPosition = new Vector3(100, shipUpgradeDialog.transform.position.y, shipUpgradeDialog.transform.position.z);
+        shipUpgradeDialog.transform.localPosition = new Vector3(100, shipUpgradeDialog.transform.localPosition.y, shipUpgradeDialog.transform.localPosition.z);
         shipUpgradeDialog.Show(mPartsControl);
     }
 }

@@ -249,7 +249,7 @@ public class Parts : MonoBehaviour
 
         if (DefenceAdd > 0)
         {
-            result += Localization.Get("ID_PARTS_DEFENCE") + " : " + DefenceAdd;
+            result += "\n" + Localization.Get("ID_PARTS_DEFENCE") + " : " + DefenceAdd;
         }
 
         return result;
