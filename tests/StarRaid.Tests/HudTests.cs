@@ -379,6 +379,7 @@ public class HudTests
 		Assert.Equal(4, charger.getChargingEnergy(Vector3.zero));
 		Assert.Equal("WarpOn", animation.playingClip);
 		Assert.Equal(new[] { "WarpChargeWithEvent" }, animation.queuedClips);
+		Assert.Equal("0/4", charger.WarpCountText.text);                   // the warp used the charge
 		Assert.Equal(0, charger.getChargingEnergy(Vector3.zero));           // no second warp while warping
 		charger.stop();
 		Assert.Null(animation.playingClip);

@@ -69,7 +69,7 @@ public class WarpCharger : MonoBehaviour {
         }
         GetComponent<Animation>().Play("WarpOn");
         GetComponent<Animation>().PlayQueued("WarpChargeWithEvent");
-        ChargingLevel = tUseEnergyPoint;
+        ChargingLevel = 0;
 
         return tUseEnergyPoint;
     }
