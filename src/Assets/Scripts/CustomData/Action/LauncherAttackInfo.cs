@@ -157,7 +157,7 @@ public class LauncherAttackInfo : AttackInfo
             {
                 foreach (SideLauncherAttackInfo sideAttack in SideLauncherInfoList)
                 {
-                    target.transform.GetComponent<MonoBehaviour>().StartCoroutine(sideAttack.attack(angle));
+                    unit.StartCoroutine(sideAttack.attack(angle));
                 }
             }
         }
