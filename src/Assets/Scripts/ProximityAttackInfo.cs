@@ -153,7 +153,7 @@ public class ProximityAttackInfo : AttackInfo
 				// 유닛들을 체크하여 검출한된 유닛에 대해서 스플레쉬 데미지
 				// 개편 - [스플레쉬 범위] 안의 적들 구함
 				var elements = from element in attackerUnit.search.InRangeUnitList
-							   where element.Value < SplashRange
+							   where IsSplash && element.Value < SplashRange * SplashRange
 							   select element.Key;
 
 				// [스플레쉬 범위] 안의 적들 한대에 대해서

@@ -133,7 +133,7 @@ public class ProximityWeapon : Weapons
                     }
 
                     IEnumerable<Transform> parents = mUnit.search.InRangeUnitList
-                        .Where(element => element.Value < SplashRange)
+                        .Where(element => IsSplash && element.Value < SplashRange * SplashRange)
                         .Select(element => element.Key);
 
                     foreach (Transform inScopeUnit in parents)
