@@ -44,6 +44,9 @@ public class LauncherWeapon : Weapons {
 
         for (int i = 0; i < FireInfoList.Count; i++) {
             Transform launchVehicle = FireInfoList[i].LaunchVehicle;
+            if (launchVehicle == null) {
+                continue;
+            }
 
             ProximityWeapon proximityWeapon = launchVehicle.GetComponent<ProximityWeapon>();
             if (proximityWeapon != null) {
@@ -149,6 +152,9 @@ public class LauncherWeapon : Weapons {
                         SoundManager.PlaySFX(FireSound, false, 0, GameManager.getVolumeByPosition(firePosition, 0));
                     }
                 }
+            }
+            else {
+                yield return new WaitForSeconds(1);
             }
 
             // 트리거 값이 있는 경우 발사 종료시 즉시 끊어준다. 일반적으로는 트리거에 분기를 다 나둠.
