@@ -319,6 +319,7 @@ public class RepairBeam : Weapons
             yield return new WaitForSeconds(0.5f);
             Destroy(EffectInstance.gameObject);
             EffectInstance = null;
+            needCharge = true;
         }
     }
 }
