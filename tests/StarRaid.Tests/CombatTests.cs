@@ -160,7 +160,8 @@ public class CombatTests
 
 	// J6: the missile ship's launcher (LauncherAttackInfo, started by Unit.FixedUpdate) creates a MissileUnit aimed
 	// at the target, which follows the target as it moves; on overlap its ProximityAttackInfo deals 20 (piercing 2
-	// over defence 1), stuns the target and the enemy within splash range, and the missile destroys itself.
+	// over defence 1), stuns the target and the enemy within splash range 0.5 (not the one 0.7 away), and the
+	// missile destroys itself.
 	[Fact]
 	public void MissileFollowsItsTargetAndExplodesWithSplashAndStun()
 	{
@@ -168,8 +169,8 @@ public class CombatTests
 		BattleScene.Prefab(BattleScene.Missile).GetComponent<UnitValue>().ProximityAttackInfoList[0].StunTime = 1;
 		Spawn(BattleScene.MissileShip, -4, 0);
 		UnitValue target = Spawn(BattleScene.Raider, 2, 0, false);
-		UnitValue beside = Spawn(BattleScene.Raider, 2, 2.1f, false);
-		UnitValue apart = Spawn(BattleScene.Raider, 2, -2.5f, false);
+		UnitValue beside = Spawn(BattleScene.Raider, 2, 1.75f, false);
+		UnitValue apart = Spawn(BattleScene.Raider, 2, 2.1f, false);
 
 		MissileUnit missile = null;
 		Until(() => (missile = UnityEngine.Object.FindObjectOfType<MissileUnit>()) != null);
@@ -215,17 +216,21 @@ public class CombatTests
 	}
 
 	// J6: a LauncherWeapon part launches a Torpedo aimed at the target; it runs straight, and its ProximityWeapon
-	// blasts on overlap: 15 - defence 1 and a 1.5 s stun to the target and the enemy within splash range; then
-	// the torpedo is gone.
-	[Fact]
-	public void TorpedoRunsToItsTargetAndBlastsWithSplashAndStun()
+	// blasts on overlap: 15 - defence 1 and a 1.5 s stun to the target and, with its splash flag on, the enemy
+	// within splash range; then the torpedo is gone.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TorpedoRunsToItsTargetAndBlastsWithSplashAndStun(bool splash)
 	{
 		BattleScene.Build();
 		UnitValue ship = Spawn(BattleScene.Gunship, -4, 0, false);
 		LauncherWeapon launcher = Part<LauncherWeapon>(ship);
 		launcher.AttackRange = 6;
 		launcher.BeforeDelay = 0.5f;
-		launcher.FireInfoList.Add(new LauncherWeaponFireInfo { LaunchVehicle = TorpedoTemplate(), FirePointOffset = new Vector3(0, 0.5f, 0) });
+		Transform template = TorpedoTemplate();
+		template.Find("warhead").GetComponent<ProximityWeapon>().IsSplash = splash;
+		launcher.FireInfoList.Add(new LauncherWeaponFireInfo { LaunchVehicle = template, FirePointOffset = new Vector3(0, 0.5f, 0) });
 		UnitValue target = Spawn(BattleScene.Raider, 1, 0, false);
 		UnitValue beside = Spawn(BattleScene.Raider, 1.3f, 1, false);
 		UnitValue apart = Spawn(BattleScene.Raider, 1, -2.5f, false);
@@ -235,9 +240,28 @@ public class CombatTests
 		Assert.True(Aimed(torpedo.transform, target.transform));
 		Until(() => torpedo == null);
 		Assert.Equal(66, target.HealthPoint);
-		Assert.Equal(66, beside.HealthPoint);
-		Assert.True(target.unit.StunRemainTime > 1.4f && beside.unit.StunRemainTime > 1.4f);
+		Assert.Equal(splash ? 66 : 80, beside.HealthPoint);
+		Assert.True(target.unit.StunRemainTime > 1.4f && (beside.unit.StunRemainTime > 1.4f) == splash);
 		Assert.Equal(80, apart.HealthPoint);
+	}
+
+	// J6: a LauncherWeapon whose target has no Destroyable launches nothing and waits; the frames go on.
+	[Fact]
+	public void LauncherWeaponWaitsWhenItsTargetHasNoDestroyable()
+	{
+		BattleScene.Build();
+		UnitValue ship = Spawn(BattleScene.Gunship, -4, 0, false);
+		LauncherWeapon launcher = Part<LauncherWeapon>(ship);
+		launcher.AttackRange = 6;
+		launcher.FireInfoList.Add(new LauncherWeaponFireInfo { LaunchVehicle = TorpedoTemplate() });
+		UnitValue target = Spawn(BattleScene.Raider, 1, 0, false);
+		Frames(1);
+		UnityEngine.Object.Destroy(target.unit.destroyable);
+
+		Thread frames = new Thread(() => Seconds(2f)) { IsBackground = true };
+		frames.Start();
+		Assert.True(frames.Join(10000), "the frames hang");
+		Assert.Null(UnityEngine.Object.FindObjectOfType<Torpedo>());
 	}
 
 	// J6: a missile that hits nothing ends itself after SelfDestroyTimer (its death effect plays, it leaves the lists
@@ -278,6 +302,23 @@ public class CombatTests
 		Assert.True(Vector3.Dot(sideLine, side.transform.up) > 0.999f);
 	}
 
+	// J6: the side launcher fires though the target is destroyed before its DelayBeforShot is over.
+	[Fact]
+	public void SideLauncherFiresAfterItsTargetIsDestroyed()
+	{
+		BattleScene.Build();
+		UnitValue ship = Spawn(BattleScene.MissileShip, -4, 0);
+		ship.LauncherAttackInfoList[0].SideLauncherInfoList.Add(new SideLauncherAttackInfo
+			{ LaunchVehicle = BattleScene.Prefab(BattleScene.Missile).transform, FireBone = ship.transform.Find("launcher"), DelayBeforShot = 1 });
+		UnitValue target = Spawn(BattleScene.Raider, 2, 0, false);
+
+		MissileUnit main = null;
+		Until(() => (main = UnityEngine.Object.FindObjectOfType<MissileUnit>()) != null);
+		target.HealthPoint = 0;
+		Until(() => target == null, 0.8f);
+		Until(() => UnityEngine.Object.FindObjectsOfType<MissileUnit>().Any(m => m != main), 1f);
+	}
+
 	// J7: the repair ship's RepairInfo (started by Unit.FixedUpdate) beams the most damaged ally in range first,
 	// 3 HP every 0.4 s, up to its maximum and not beyond, then the next; never itself, never a launch vehicle,
 	// never an ally out of range.
@@ -310,9 +351,10 @@ public class CombatTests
 		Assert.Equal(10, far.HealthPoint);
 	}
 
-	// J7: a RepairBeam part heals the ally in its range after its recharge, Damage every RepairDelay.
+	// J7: a RepairBeam part heals the ally in its range after its recharge, Damage every RepairDelay, for its
+	// KeepUpTime; the next beam comes after a new recharge.
 	[Fact]
-	public void RepairBeamPartHealsTheAllyInRange()
+	public void RepairBeamPartHealsTheAllyInRangeAndRechargesBetweenBeams()
 	{
 		BattleScene.Build();
 		UnitValue ship = Spawn(BattleScene.Gunship, 0, 0, false);
@@ -322,6 +364,7 @@ public class CombatTests
 		beam.AttackRange = 4;
 		beam.Damage = 5;
 		beam.RechargeTime = 1;
+		beam.KeepUpTime = 1;
 		UnitValue ally = Spawn(BattleScene.Gunship, 2, 0, false);
 		ship.HealthPoint = 100;
 		ally.HealthPoint = 100;
@@ -331,6 +374,7 @@ public class CombatTests
 		Seconds(0.4f);
 		Assert.Equal(110, ally.HealthPoint);
 		Assert.Equal(100, ship.HealthPoint);
+		Assert.InRange(Until(() => ally.HealthPoint > 110), 2.1f, 2.4f);      // 0.4 + 0.5 off + recharge 1 + 0.37
 	}
 
 	static Fighter[] Fighters()
