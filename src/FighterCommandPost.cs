@@ -74,7 +74,7 @@ public class FighterCommandPost : Weapons {
             
             // 전투기 출격 명령..
             if (target != null && mFighterList.Count < ReadyFighterCount) {
-                Transform fighter = Instantiate(FighterUnit, FireBone.position, FireBone.localRotation) as Transform;
+                Transform fighter = Instantiate(FighterUnit, FireBone.position, FireBone.rotation) as Transform;
 
                 mFighterList.Add(fighter);
                 Fighter fighterComponent = fighter.GetComponent<Fighter>();

@@ -205,6 +205,6 @@ public class LaserWeapon : Weapons {
             return false;
         }
         // addition of squares is always faster than expensive square root operation.
-        return (Vector3.Cross(ray.direction, (targetPosition - ray.origin))).sqrMagnitude <= (SplashRangeSqrt + targetHullSize);
+        return (Vector3.Cross(ray.direction, (targetPosition - ray.origin))).sqrMagnitude <= (SplashRangeSqrt + targetHullSize * targetHullSize);
     }
 }

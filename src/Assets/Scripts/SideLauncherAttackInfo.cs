@@ -25,7 +25,7 @@ public class SideLauncherAttackInfo
 		float launchAngle = mainLaunchAngle - Angle;
 
 		// 이펙트
-		if (FireEffect != null)
+		if (FireEffect != null && FireBone != null)
 		{
 			Transform fireEffect = Object.Instantiate(FireEffect, FireBone.position, Quaternion.AngleAxis(launchAngle, Vector3.forward)) as Transform;
 			fireEffect.localScale = new Vector3(FireEffectScale, FireEffectScale, FireEffectScale);

@@ -144,12 +144,12 @@ public class Skill
 
     public void torpedoLauncher(Vector3 pos, UnitValue unitValue)
     {
-        consume(unitValue);
-
         if (LaunchVehiclePrefab == null)
         {
             return;
         }
+
+        consume(unitValue);
 
         launchWithPos(pos, unitValue, LaunchVehiclePrefab);
         

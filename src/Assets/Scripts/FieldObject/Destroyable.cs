@@ -126,6 +126,7 @@ public class Destroyable : MonoBehaviour
 
     public Transform applyDamage(float damage, Transform hitEffect, Transform attackUnit, float hitRatePlus = 0f, float Piercing = 0f)
     {
+        bool wasAttacked = IsAttacked;
         IsAttacked = true;
         mAttacekdReset = AttackedReset;
         //既に表示されているHPバー以外もダメージを受けた場合はHPバーを表示する
@@ -138,7 +139,7 @@ public class Destroyable : MonoBehaviour
         } else {
             applyToUnit(damage, Piercing);
         }
-        if (AttackUnit == null || !IsAttacked) {
+        if (AttackUnit == null || !wasAttacked) {
             if (attackUnit != null) {
                 AttackUnit = attackUnit;
             }

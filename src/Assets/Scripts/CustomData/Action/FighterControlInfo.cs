@@ -111,7 +111,7 @@ public class FighterControlInfo : AttackInfo
                 yield break;
             }
 
-            Transform fighter = Instantiate<Transform>(FighterUnit, FireBone.position, FireBone.localRotation);
+            Transform fighter = Instantiate<Transform>(FighterUnit, FireBone.position, FireBone.rotation);
             mFighterList.Add(fighter);
 
             fighter.GetComponent<Fighter>().BelongCarrier = FireBone;

@@ -237,7 +237,7 @@ public class LaserAttackInfo : AttackInfo
             return false;
         }
 
-        bool result = (Vector3.Cross(ray.direction, targetPosition - ray.origin).sqrMagnitude <= SplashRangeSqrt + targetHullSize);
+        bool result = (Vector3.Cross(ray.direction, targetPosition - ray.origin).sqrMagnitude <= SplashRangeSqrt + targetHullSize * targetHullSize);
 
         return result;
     }
