@@ -62,4 +62,19 @@ public class FogTests
 		Assert.True(raider.canShowHPBar());
 		FogOfWar.setFogUse(true);
 	}
+
+	// A raider whose prefab sets no exposure size is exposed by its hull: 1 wide at 6.3, it reaches 5.8, inside
+	// the gunship's seek range 6.
+	[Fact]
+	public void EnemyWithoutAnExposureSizeIsSeenByItsHull()
+	{
+		BattleScene.Build();
+		BattleScene.Prefab(BattleScene.Raider).GetComponent<UnitValue>().ExposureSize = Vector3.zero;
+		UnitValue gunship = BattleScene.Spawn(BattleScene.Gunship, new Vector3(0, 1, 0));
+		UnitValue raider = BattleScene.Spawn(BattleScene.Raider, new Vector3(6.3f, 1, 0));
+
+		CombatTests.Frames(10);
+		Assert.Contains(raider.transform, gunship.unit.search.InRangeUnitList.Keys);
+		Assert.True(raider.transform.Find("hull").GetComponent<Renderer>().enabled);
+	}
 }

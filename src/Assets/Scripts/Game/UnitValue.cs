@@ -375,7 +375,7 @@ public class UnitValue : MonoBehaviour
 		}
 		else if( unit.hull != null )
 		{
-			ExposureSize = new Vector2( unit.hull.bounds.size.x, unit.hull.bounds.size.y );
+			unit.search.ExposureSize = new Vector2( unit.hull.bounds.size.x, unit.hull.bounds.size.y );
 		}
 
         if (DefaultPositionForAI == Vector3.zero)
