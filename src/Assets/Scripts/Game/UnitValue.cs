@@ -422,7 +422,7 @@ public class UnitValue : MonoBehaviour
     /// <summary> 표적 목록 갱신 </summary>
     void OnEnable()
     {
-        if (GameManager.TurnOnDamageNumber && DamageNumberPrefab != null)
+        if (GameManager.TurnOnDamageNumber && DamageNumberPrefab != null && DamageNumber == null)
         {
             var obj = NGUITools.AddChild(HUDRoot.go, DamageNumberPrefab.gameObject);
             DamageNumber = obj.GetComponentInChildren<HUDText>();
