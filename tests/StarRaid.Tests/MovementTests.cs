@@ -128,4 +128,24 @@ public class MovementTests
 		Object.Destroy(enemy);                                   // the target is lost on the way
 		Assert.Equal(NodeResult.Failure, Tick(chase));
 	}
+
+	// A destination with an offset from its object: a copy keeps the offset, and asked each frame it stays at the
+	// object's last place plus the offset once the object is gone.
+	[Fact]
+	public void ADestinationTargetKeepsItsOffsetWhenCopiedAndAskedAgain()
+	{
+		GameObject anchor = new GameObject("anchor");
+		anchor.transform.position = new Vector3(2f, 0f, 0f);
+		DestinationTarget target = new DestinationTarget();
+		target.setTarget(anchor.transform, new Vector3(1f, 1f, 0f));
+		DestinationTarget copy = new DestinationTarget();
+		copy.setTarget(target);
+		Assert.Equal(new Vector3(3f, 1f, 0f), copy.getTargetPos());
+
+		Assert.Equal(new Vector3(3f, 1f, 0f), target.getTargetPos());
+		Object.Destroy(anchor);
+		EngineHost.Step();
+		target.getTargetPos();
+		Assert.Equal(new Vector3(3f, 1f, 0f), target.getTargetPos());
+	}
 }

@@ -42,6 +42,7 @@ public class DestinationTarget
         {
             Target = target.Target;
             TargetPos = target.TargetPos;
+            Offset = target.Offset;
             KeepDistance = target.KeepDistance;
             IsTargetObject = target.IsTargetObject;
             HasOffset = target.HasOffset;
@@ -67,7 +68,7 @@ public class DestinationTarget
         }
         if(HasOffset)
         {
-            TargetPos = TargetPos + Offset;
+            return TargetPos + Offset;
         }
         return TargetPos;
     }
