@@ -55,7 +55,7 @@ public class EnemySpwaner : MonoBehaviour {
             SpwanerList.Remove(this);
             foreach (GameObject go in mAvailableSpwanUnitLis)
             {
-                if (AvailableSpwanUnitList.Contains(go))
+                if (AvailableSpwanUnitList.Contains(go) && !SpwanerList.Exists(spwaner => spwaner.canSpwan(go)))
                 {
                     AvailableSpwanUnitList.Remove(go);
                 }

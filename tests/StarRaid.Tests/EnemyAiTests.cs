@@ -201,6 +201,22 @@ public class EnemyAiTests
 	}
 
 	[Fact]
+	public void AUnitStaysOnOfferWhileAnotherActiveSpawnerMakesIt()
+	{
+		BattleScene.Build();
+		MakeSpawner();
+		GameObject cruiser = BattleScene.Prefab(BattleScene.Cruiser);
+		GameObject other = new GameObject("Spawner2");
+		other.SetActive(false);
+		other.AddComponent<EnemySpwaner>().UnitPrefabList.Add(cruiser);
+		other.SetActive(true);
+		other.SetActive(false);                              // the first spawner still makes the cruiser
+		EnemyMainAI ai = NewAI(a => a.SpwanRate.Add(Rate(BattleScene.Cruiser, 1, -1)));
+
+		Assert.Same(cruiser, ai.getRandomSpwanUnit());
+	}
+
+	[Fact]
 	public void EnemyLevelRaisesASpawnedEnemysStats()
 	{
 		BattleScene.Build();
