@@ -23,14 +23,14 @@ public class EnemySpwaner : MonoBehaviour {
 					HutongGames.PlayMaker.FsmGameObject valuable = fsm.FsmVariables.FindFsmGameObject( "생성할 유닛" );
 					if( valuable != null && valuable.Value != null )
 					{
-						mUnitMatchDiction.Add( valuable.Value, go );
+						mUnitMatchDiction[ valuable.Value ] = go;
 						mAvailableSpwanUnitLis.Add( valuable.Value );
 					}
 				}
 				else
 				{
 					mAvailableSpwanUnitLis.Add( go );
-					mUnitMatchDiction.Add(go, go);
+					mUnitMatchDiction[go] = go;
 				}
 			}
         }
