@@ -369,7 +369,7 @@ public class EnemyMainAI : MonoBehaviour
                     }
                 }
                 mGridComplete.Clear();
-                mGridComplete = new List<GridInfo>(mGridDirtyList);
+                mGridComplete = mGridDirtyList.ConvertAll(gInfo => gInfo.clone());
                 startThread();
             }
 

@@ -35,6 +35,11 @@ public class GridInfo : IComparer<GridInfo> {
         this.IsExistEnemyWorker = false;
     }   
 
+    public GridInfo clone()
+    {
+        return (GridInfo)this.MemberwiseClone();
+    }
+
     void addPlayerUnit(SearchInfo info)
     {
         this.PlayerCount++;
