@@ -292,8 +292,8 @@ public class EnemyMainAI : MonoBehaviour
         foreach (SearchInfo info in EnemySearchInfoList)
         {
             if (info.Grade == UnitValue.ShipGrade.LAUNCHVEHICLE) continue;
-            int posX = Math.Abs((int)( ( Area.xMin - info.FixPosition.x - mGridWidthHalf ) / mGridWidth));
-            int posY = Math.Abs((int)((Area.yMin - info.FixPosition.y - mGridHeightHalf) / mGridHeight));
+            int posX = (int)Math.Floor( ( info.FixPosition.x - Area.xMin + mGridWidthHalf ) / mGridWidth);
+            int posY = (int)Math.Floor((info.FixPosition.y - Area.yMin + mGridHeightHalf) / mGridHeight);
             if (posX < 0 || posY < 0) continue;
             if (posX >= GridDivideWidthCount || posY >= GridDivideHeightCount) continue;
             mGridForThread[posX + posY * GridDivideWidthCount].addUnit(info);
@@ -302,8 +302,8 @@ public class EnemyMainAI : MonoBehaviour
         foreach (SearchInfo info in PlayerSearchInfoList)
         {
             if (info.Grade == UnitValue.ShipGrade.LAUNCHVEHICLE) continue;
-            int posX = Math.Abs((int)((Area.xMin - info.FixPosition.x - mGridWidthHalf) / mGridWidth));
-            int posY = Math.Abs((int)((Area.yMin - info.FixPosition.y - mGridHeightHalf) / mGridHeight));
+            int posX = (int)Math.Floor((info.FixPosition.x - Area.xMin + mGridWidthHalf) / mGridWidth);
+            int posY = (int)Math.Floor((info.FixPosition.y - Area.yMin + mGridHeightHalf) / mGridHeight);
             if (posX < 0 || posY < 0) continue;
             if (posX >= GridDivideWidthCount || posY >= GridDivideHeightCount) continue;
             mGridForThread[posX + posY * GridDivideWidthCount].addUnit(info);
