@@ -417,7 +417,7 @@ public class EnemyMainAI : MonoBehaviour
 				if( gridInfo.IsExistEnemyPlatform )
 				{
 					Vector3 findedPosition = new Vector3(gridInfo.PosX, gridInfo.PosY);
-					if( BuildMaybeList.Contains( findedPosition ) )
+					while( BuildMaybeList.Contains( findedPosition ) )
 					{
 						BuildMaybeList.Remove( findedPosition );
 					}
