@@ -31,6 +31,10 @@ public class GridUI : MonoBehaviour {
         {
             Number.text = info.TargetOrder.ToString();
         }
+        else
+        {
+            Number.text = string.Empty;
+        }
 
         if (info.PlayerCount > 0 && info.EnemyCount > 0)
         {
