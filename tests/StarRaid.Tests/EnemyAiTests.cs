@@ -292,4 +292,21 @@ public class EnemyAiTests
 		Assert.Equal(new Vector3(-30, -50, 0), fleet.getTargetPosition(target));
 		Assert.Equal(120f, fleet.getPlayerTotalPower(target));
 	}
+
+	// A fleet ship destroyed in battle is not counted: the one ship left is at the point, so the fleet has arrived.
+	[Fact]
+	public void FleetArrivesWithoutItsDestroyedShip()
+	{
+		BattleScene.Build();
+		Vector3 point = new Vector3(1, 56, 0);
+		BattleScene.Spawn(BattleScene.Raider, point);
+		UnitValue lost = BattleScene.Spawn(BattleScene.Raider, new Vector3(20, 56, 0));
+		EnemyFleetAI fleet = new GameObject("Fleet").AddComponent<EnemyFleetAI>();
+		fleet.UnitAI = EngineHost.CreatePrefab("UnitAI");
+		fleet.requestUnit(point, 2);
+		Object.Destroy(lost.gameObject);
+		CombatTests.Frames(2);
+
+		Assert.True(fleet.isArrival(point, 2, 0.5f));
+	}
 }

@@ -148,6 +148,7 @@ public class EnemyFleetAI : MonoBehaviour {
     {
         Rect arrivalRect = new Rect(position.x - radius, position.y - radius, radius * 2, radius * 2);
         int arrivalCount = 0;
+        mUnitList.RemoveAll(unit => unit == null);
         foreach (var unit in mUnitList)
         {
             if (arrivalRect.Contains(unit.search.Info.FixPosition))
