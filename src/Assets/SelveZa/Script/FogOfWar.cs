@@ -75,7 +75,7 @@ public class FogOfWar : MonoBehaviour {
             {
                 this.mMaterial.SetFloat("Strength", this.FogStrength);
                 this.mMaterial.SetVector("CurrentViewport", new Vector4(0, 0, 0, 0));
-                this.mMaterial.SetTexture("CurrentTexture", null);
+                this.mMaterial.SetTexture("CurrentBeaconMap", null);
             }
             else
             {
