@@ -87,6 +87,18 @@ public class FogOfWar : MonoBehaviour {
         }
     }
 
+    void OnDestroy()
+    {
+        if (this._currentStaticViewport != null)
+        {
+            this._currentStaticViewport.Dispose();
+        }
+        if (this.mMaterial != null)
+        {
+            Destroy(this.mMaterial);
+        }
+    }
+
 
     class Viewport : System.IDisposable
     {
