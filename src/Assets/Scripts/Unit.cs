@@ -615,6 +615,9 @@ public class Unit : MonoBehaviour {
 			if(glow != null) {
 				mGlowRenderer = glow.GetComponent<SpriteRenderer>();
 			}
+			if(mGlowRenderer != null) {
+				mGlowInitColor = mGlowRenderer.color;
+			}
 		}
 		
 		if(mGlowRenderer == null) return;
