@@ -306,17 +306,19 @@ public class PlayerInfo : MonoBehaviour
             {
                 if (unitValue == null || !unitValue.gameObject.activeSelf) continue;
 
+                bool isCarrierHaveLaunchedFighters = false;
                 foreach (FighterControlInfo info in unitValue.FighterControlInfoList)
                 {
                     if (info.getLaunchOutFightersCount() > 0)
                     {
                         //launch중인 함재기 존재
+                        isCarrierHaveLaunchedFighters = true;
                         isHaveLaunchedFighters = true;
                         break;
                     }
                 }
 
-                if (isHaveLaunchedFighters == false)
+                if (isCarrierHaveLaunchedFighters == false)
                 {
                     StartCoroutine(this.warpOut(unitValue.transform));
                 }
