@@ -176,6 +176,7 @@ public class EnemyFleetAI : MonoBehaviour {
 
             if (unit == null)
             {
+                EnemyMainAI.MainAI.WaitingUnitList.RemoveAt(index);
                 continue;
             }
             else if (unit.unitValue.name.Contains("worker"))
