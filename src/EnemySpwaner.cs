@@ -23,14 +23,14 @@ public class EnemySpwaner : MonoBehaviour {
 					HutongGames.PlayMaker.FsmGameObject valuable = fsm.FsmVariables.FindFsmGameObject( "생성할 유닛" );
 					if( valuable != null && valuable.Value != null )
 					{
-						mUnitMatchDiction.Add( valuable.Value, go );
+						mUnitMatchDiction[ valuable.Value ] = go;
 						mAvailableSpwanUnitLis.Add( valuable.Value );
 					}
 				}
 				else
 				{
 					mAvailableSpwanUnitLis.Add( go );
-					mUnitMatchDiction.Add(go, go);
+					mUnitMatchDiction[go] = go;
 				}
 			}
         }
@@ -55,7 +55,7 @@ public class EnemySpwaner : MonoBehaviour {
             SpwanerList.Remove(this);
             foreach (GameObject go in mAvailableSpwanUnitLis)
             {
-                if (AvailableSpwanUnitList.Contains(go))
+                if (AvailableSpwanUnitList.Contains(go) && !SpwanerList.Exists(spwaner => spwaner.canSpwan(go)))
                 {
                     AvailableSpwanUnitList.Remove(go);
                 }

@@ -375,7 +375,7 @@ public class UnitValue : MonoBehaviour
 		}
 		else if( unit.hull != null )
 		{
-			ExposureSize = new Vector2( unit.hull.bounds.size.x, unit.hull.bounds.size.y );
+			unit.search.ExposureSize = new Vector2( unit.hull.bounds.size.x, unit.hull.bounds.size.y );
 		}
 
         if (DefaultPositionForAI == Vector3.zero)
@@ -422,7 +422,7 @@ public class UnitValue : MonoBehaviour
     /// <summary> 표적 목록 갱신 </summary>
     void OnEnable()
     {
-        if (GameManager.TurnOnDamageNumber && DamageNumberPrefab != null)
+        if (GameManager.TurnOnDamageNumber && DamageNumberPrefab != null && DamageNumber == null)
         {
             var obj = NGUITools.AddChild(HUDRoot.go, DamageNumberPrefab.gameObject);
             DamageNumber = obj.GetComponentInChildren<HUDText>();

@@ -75,7 +75,7 @@ public class FogOfWar : MonoBehaviour {
             {
                 this.mMaterial.SetFloat("Strength", this.FogStrength);
                 this.mMaterial.SetVector("CurrentViewport", new Vector4(0, 0, 0, 0));
-                this.mMaterial.SetTexture("CurrentTexture", null);
+                this.mMaterial.SetTexture("CurrentBeaconMap", null);
             }
             else
             {
@@ -84,6 +84,18 @@ public class FogOfWar : MonoBehaviour {
                 this.mMaterial.SetTexture("CurrentBeaconMap", this._currentStaticViewport.Map);
             }
             this._currentStaticViewport.DrawMap(this.StaticBeacons, false, this.FogStrength);
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (this._currentStaticViewport != null)
+        {
+            this._currentStaticViewport.Dispose();
+        }
+        if (this.mMaterial != null)
+        {
+            Destroy(this.mMaterial);
         }
     }
 
