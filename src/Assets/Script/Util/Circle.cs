@@ -12,7 +12,7 @@ public class Circle : MonoBehaviour {
 
     public virtual void Start()
     {
-        if(segments < 0)
+        if(segments <= 0)
         {
             segments = Mathf.Max((int)((xradius + yradius) * 1f), 14);
         }
