@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J4-J9: gunfire, laser, launched weapons, repair, carrier fighters, damage and death, in the battle scene.
+// Gunfire, laser, launched weapons, repair, carrier fighters, damage and death, in the battle scene.
 public class CombatTests
 {
 	static readonly FieldInfo sSearchThread = typeof(GameManager).GetField("mThread", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -45,7 +45,7 @@ public class CombatTests
 		return unit;
 	}
 
-	// J4: the gunship's cannon (NormalAttackInfo, started by Unit.Start) hits the nearest enemy in range,
+	// The gunship's cannon (NormalAttackInfo, started by Unit.Start) hits the nearest enemy in range,
 	// 8 - defence 1 = 7 a shot, a shot every DelayBeforShot 0.2 + DelayAfterShot 0.6 s; the one beyond range is spared.
 	[Fact]
 	public void GunfireHitsTheNearestEnemyInRangeOnTheWeaponsDelays()
@@ -76,7 +76,7 @@ public class CombatTests
 		return part.AddComponent<T>();
 	}
 
-	// J4, the NormalWeapon part: its hit-rate bonus beats the target's avoid rate (the splash, without one, is
+	// The NormalWeapon part: its hit-rate bonus beats the target's avoid rate (the splash, without one, is
 	// avoided), piercing 1 cancels defence 1, the target is stunned, and the splash hits the enemy beside the hit.
 	[Fact]
 	public void NormalWeaponHitsThroughAvoidanceStunsAndSplashesTheEnemiesAround()
@@ -108,7 +108,7 @@ public class CombatTests
 		Assert.Equal(80, apart.HealthPoint);
 	}
 
-	// J5: after its recharge (3 s) and 1 s of warm-up, the beam (4 - defence 1 a tick) hits every 0.4 s for the
+	// After its recharge (3 s) and 1 s of warm-up, the beam (4 - defence 1 a tick) hits every 0.4 s for the
 	// rest of KeepUpTime 4 (8 ticks) the target, the enemy behind it on the ray and the one within splash 0.3 of
 	// the ray, not the one off it; after the beam, a new recharge, then a new beam.
 	[Fact]
@@ -136,7 +136,7 @@ public class CombatTests
 		Until(() => target.HealthPoint < 56, 1f);
 	}
 
-	// J5: the beam stops when its target leaves the range; the unit behind it is hit no more.
+	// The beam stops when its target leaves the range; the unit behind it is hit no more.
 	[Fact]
 	public void LaserBeamStopsWhenItsTargetLeavesRange()
 	{
@@ -158,7 +158,7 @@ public class CombatTests
 		return Vector3.Dot(vehicle.up, (target.position - vehicle.position).normalized) > 0.99f;
 	}
 
-	// J6: the missile ship's launcher (LauncherAttackInfo, started by Unit.FixedUpdate) creates a MissileUnit aimed
+	// The missile ship's launcher (LauncherAttackInfo, started by Unit.FixedUpdate) creates a MissileUnit aimed
 	// at the target, which follows the target as it moves; on overlap its ProximityAttackInfo deals 20 (piercing 2
 	// over defence 1), stuns the target and the enemy within splash range 0.5 (not the one 0.7 away), and the
 	// missile destroys itself.
@@ -215,7 +215,7 @@ public class CombatTests
 		return torpedo.transform;
 	}
 
-	// J6: a LauncherWeapon part launches a Torpedo aimed at the target; it runs straight, and its ProximityWeapon
+	// A LauncherWeapon part launches a Torpedo aimed at the target; it runs straight, and its ProximityWeapon
 	// blasts on overlap: 15 - defence 1 and a 1.5 s stun to the target and, with its splash flag on, the enemy
 	// within splash range; then the torpedo is gone.
 	[Theory]
@@ -245,7 +245,7 @@ public class CombatTests
 		Assert.Equal(80, apart.HealthPoint);
 	}
 
-	// J6: a LauncherWeapon whose target has no Destroyable launches nothing and waits; the frames go on.
+	// A LauncherWeapon whose target has no Destroyable launches nothing and waits; the frames go on.
 	[Fact]
 	public void LauncherWeaponWaitsWhenItsTargetHasNoDestroyable()
 	{
@@ -264,7 +264,7 @@ public class CombatTests
 		Assert.Null(UnityEngine.Object.FindObjectOfType<Torpedo>());
 	}
 
-	// J6: a missile that hits nothing ends itself after SelfDestroyTimer (its death effect plays, it leaves the lists
+	// A missile that hits nothing ends itself after SelfDestroyTimer (its death effect plays, it leaves the lists
 	// and is destroyed after its delay).
 	[Fact]
 	public void MissileThatHitsNothingEndsOnItsSelfDestroyTimer()
@@ -284,7 +284,7 @@ public class CombatTests
 		Assert.NotNull(GameObject.Find("PlayerDestroy(Clone)"));
 	}
 
-	// J6: a side launcher of the launcher fires its own vehicle DelayBeforShot after the main one, Angle off its line.
+	// A side launcher of the launcher fires its own vehicle DelayBeforShot after the main one, Angle off its line.
 	[Fact]
 	public void SideLauncherFiresItsVehicleAtItsAngleFromTheMainLaunch()
 	{
@@ -302,7 +302,7 @@ public class CombatTests
 		Assert.True(Vector3.Dot(sideLine, side.transform.up) > 0.999f);
 	}
 
-	// J6: the side launcher fires though the target is destroyed before its DelayBeforShot is over.
+	// The side launcher fires though the target is destroyed before its DelayBeforShot is over.
 	[Fact]
 	public void SideLauncherFiresAfterItsTargetIsDestroyed()
 	{
@@ -319,7 +319,7 @@ public class CombatTests
 		Until(() => UnityEngine.Object.FindObjectsOfType<MissileUnit>().Any(m => m != main), 1f);
 	}
 
-	// J7: the repair ship's RepairInfo (started by Unit.FixedUpdate) beams the most damaged ally in range first,
+	// The repair ship's RepairInfo (started by Unit.FixedUpdate) beams the most damaged ally in range first,
 	// 3 HP every 0.4 s, up to its maximum and not beyond, then the next; never itself, never a launch vehicle,
 	// never an ally out of range.
 	[Fact]
@@ -351,7 +351,7 @@ public class CombatTests
 		Assert.Equal(10, far.HealthPoint);
 	}
 
-	// J7: a RepairBeam part heals the ally in its range after its recharge, Damage every RepairDelay, for its
+	// A RepairBeam part heals the ally in its range after its recharge, Damage every RepairDelay, for its
 	// KeepUpTime; the next beam comes after a new recharge.
 	[Fact]
 	public void RepairBeamPartHealsTheAllyInRangeAndRechargesBetweenBeams()
@@ -382,7 +382,7 @@ public class CombatTests
 		return UnityEngine.Object.FindObjectsOfType<Fighter>();
 	}
 
-	// J8: the carrier's FighterControlInfo (started by Unit.FixedUpdate) launches fighters up to its limit 2 and
+	// The carrier's FighterControlInfo (started by Unit.FixedUpdate) launches fighters up to its limit 2 and
 	// sends them at the target; a lost fighter delays the next by FighterPrepairTime 3 s; when the target is
 	// gone the fighters fly back and are stored in the carrier.
 	[Fact]
@@ -408,7 +408,7 @@ public class CombatTests
 		Assert.Equal(0, wing.getLaunchOutFightersCount());
 	}
 
-	// J8: a FighterCommandPost part launches its ready fighter, readies the next after its prepare time, and
+	// A FighterCommandPost part launches its ready fighter, readies the next after its prepare time, and
 	// stores them when they fly back with no target.
 	[Fact]
 	public void FighterCommandPostLaunchesItsReadyFightersAndStoresThemOnReturn()

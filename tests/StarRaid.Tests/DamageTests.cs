@@ -2,10 +2,10 @@ using UnityEngine;
 using Xunit;
 using static CombatTests;
 
-// J9: damage, death and score, and the rules weapons follow in choosing and hurting a target.
+// Damage, death and score, and the rules weapons follow in choosing and hurting a target.
 public class DamageTests
 {
-	// J9: a cannon shot (8 - defence 1) brings the raider to 0: its death effect plays, it leaves GameManager's
+	// A cannon shot (8 - defence 1) brings the raider to 0: its death effect plays, it leaves GameManager's
 	// lists at once and is destroyed after DestroyDelayFromEffect 0.5 s; Statistics counts the made and destroyed
 	// units per name, and the score adds the player ship made and the enemy ship destroyed (100 each).
 	[Fact]
