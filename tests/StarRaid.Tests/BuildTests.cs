@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// J12: building ships from a build button and a field tap; the build tabs, the upgrade, the tag counts.
+// Building ships from a build button and a field tap; the build tabs, the upgrade, the tag counts.
 public class BuildTests
 {
 	// A build button as the HUD holds it: the button with its Overlay cover, price label and Selected mark.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J21 camera and field: NGUI's messages on the field (forwarded to FieldScroll), the camera's follow, zoom and sizes.
+// The camera and the field: NGUI's messages on the field (forwarded to FieldScroll), the camera's follow, zoom and sizes.
 public class CameraTests
 {
 	static void Send(GameObject target, string message, object value, float x, float y)

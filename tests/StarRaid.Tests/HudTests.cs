@@ -5,7 +5,7 @@ using Xunit;
 using static SceneObjects;
 using TeamSide = UnitValue.TeamSide;
 
-// J22: the HUD of a battle (BattleScene), on ships built as a unit prefab carries its HUD parts.
+// The HUD of a battle (BattleScene), on ships built as a unit prefab carries its HUD parts.
 public class HudTests
 {
 	// A ship prefab with an "hpbar" child holding HPBarLine (and, given, a speech bubble and a damage number).

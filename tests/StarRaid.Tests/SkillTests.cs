@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// J14: skills chosen with a skill button (UnitSkillLayout) and used by a field tap (FieldScroll.OnClick -> GameManager.OnFieldTab ->
+// Skills chosen with a skill button (UnitSkillLayout) and used by a field tap (FieldScroll.OnClick -> GameManager.OnFieldTab ->
 // Unit.onFieldTab). The button choice itself and FieldTabAndInActive are in GameUiTests.
 public class SkillTests
 {

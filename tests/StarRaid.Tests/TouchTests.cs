@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// J10 player orders by touch and J11 fleets and groups: NGUI's messages sent to the touched object while
+// Player orders by touch, fleets and groups: NGUI's messages sent to the touched object while
 // Input.mousePosition holds the screen point, in BattleScene's battle.
 public class TouchTests
 {
