@@ -2,7 +2,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J1: the battle scene starts (BattleScene builds it as the example does); units register and search.
+// The battle scene starts (BattleScene builds it as the example does); units register and search.
 public class BattleStartTests
 {
 	[Fact]

@@ -9,7 +9,7 @@ using Xunit;
 using static SceneObjects;
 using Object = UnityEngine.Object;
 
-// J15: the enemy AI. EnemyMainAI's grid is made on a thread that first sleeps a real second; the PlayMaker
+// The enemy AI. EnemyMainAI's grid is made on a thread that first sleeps a real second; the PlayMaker
 // graphs that call its public methods are not written, so the tests call them as the graphs would.
 public class EnemyAiTests
 {

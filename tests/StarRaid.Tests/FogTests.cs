@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J16: fog of war. The scene's "FogOfWar" object draws the player beacons' map on its own thread; the
+// Fog of war. The scene's "FogOfWar" object draws the player beacons' map on its own thread; the
 // search thread decides which enemies are exposed, and Searching.setIsExposed hides the rest.
 public class FogTests
 {

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static SceneObjects;
 
-// J20: mission flow. The map icon briefs a mission, the next scene loads after saving, the lobby records a
+// Mission flow. The map icon briefs a mission, the next scene loads after saving, the lobby records a
 // cleared mission and shows the result, units warp out at the end, a destroyed unit recovers.
 public class MissionTests
 {

@@ -3,7 +3,7 @@ using React;
 using UnityEngine;
 using Xunit;
 
-// J3: ships move to their destination (Movement, Destination), driven by the Unit move helpers and the React
+// Ships move to their destination (Movement, Destination), driven by the Unit move helpers and the React
 // node methods an AI graph calls.
 public class MovementTests
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// J18: ship parts. A gunship with an engine slot (two levels of one engine part, bought with TP) and an armour
+// Ship parts. A gunship with an engine slot (two levels of one engine part, bought with TP) and an armour
 // slot (one part bought with SherRayn); in the lobby its trigger, icons and dialogs buy, equip and upgrade them,
 // and in battle Unit.Start applies the equipped part.
 public class PartsTests

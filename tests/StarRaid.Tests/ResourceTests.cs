@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J13: the resource grows each fixed step; gathering points are found, worked and gathered out.
+// The resource grows each fixed step; gathering points are found, worked and gathered out.
 public class ResourceTests
 {
 	static GatheringPoint Point(Vector3 position, float width, float height)

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J17: save data and credits kept in savedata.dat; the upgrade note kept in PlayerPrefs across a restart.
+// Save data and credits kept in savedata.dat; the upgrade note kept in PlayerPrefs across a restart.
 public class SaveLoadTests
 {
 	public SaveLoadTests()

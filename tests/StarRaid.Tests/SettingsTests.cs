@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J23: settings kept in PlayerPrefs (PrefInit, GameManager.Awake) and the back key (GameManager.Update).
+// Settings kept in PlayerPrefs (PrefInit, GameManager.Awake) and the back key (GameManager.Update).
 public class SettingsTests : IDisposable
 {
 	public SettingsTests()

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static SceneObjects;
 
-// J19: the shop. The billing stand-in answers every purchase unpaid unless the test itself marks it paid.
+// The shop. The billing stand-in answers every purchase unpaid unless the test itself marks it paid.
 public class ShopTests
 {
 	public ShopTests()

@@ -4,7 +4,7 @@ using GoogleFu;
 using UnityEngine;
 using Xunit;
 
-// J2: UnitValue.fillData() (the editor's "데이터 채우기") fills a unit prefab from the GoogleFu tables.
+// UnitValue.fillData() (the editor's "데이터 채우기") fills a unit prefab from the GoogleFu tables.
 public class UnitDataTests
 {
 	readonly GameObject mModule;
