@@ -17,7 +17,7 @@ public class LobyLoad : MonoBehaviour {
 	{
 		Instance = this;
 		if(mIsFisrtRun){
-			SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Loby", "Load", "TotalTP", (long)SaveLoadManager.getTechnicalPoint());
+			SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("Loby", "Load", "TotalTP", SaveLoadManager.getTechnicalPoint());
 			mIsFisrtRun = false;
 		}
  		yield return new WaitForFixedUpdate();
