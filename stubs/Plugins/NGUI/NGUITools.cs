@@ -6,7 +6,7 @@ public static class NGUITools
 	// Instantiates the prefab and puts the copy under the parent, reset to the parent's origin and layer.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		GameObject go = Object.Instantiate(prefab);
 		if (go != null && parent != null)
 		{
 			Transform t = go.transform;

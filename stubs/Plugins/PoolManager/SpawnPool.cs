@@ -21,7 +21,7 @@ namespace PathologicalGames
 
 		public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
 		{
-			Transform inst = Object.Instantiate(prefab, pos, rot) as Transform;
+			Transform inst = Object.Instantiate(prefab, pos, rot);
 			inst.SetParent(transform);
 			return inst;
 		}
