@@ -148,8 +148,7 @@ namespace UnityEngine
 				if (mb.mStarted || !IsRunning(mb))
 					continue;
 				mb.mStarted = true;
-				object result = Call(mb, "Start");
-				IEnumerator routine = result as IEnumerator;
+				IEnumerator routine = Call(mb, "Start") as IEnumerator;
 				if (routine != null)
 					StartCoroutine(mb, routine);
 			}
