@@ -1,5 +1,5 @@
 // Stands in for the Unity.IO.Compression library's internal DeflateInput: the bytes still waiting to be
-// encoded (Buffer from StartIndex, Count bytes), as the first commit's CopyEncoder reads and consumes them.
+// encoded (Buffer from StartIndex, Count bytes), as the game's CopyEncoder reads and consumes them.
 using System;
 
 namespace Unity.IO.Compression

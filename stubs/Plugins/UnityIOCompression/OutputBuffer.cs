@@ -1,7 +1,7 @@
 // Stands in for the Unity.IO.Compression library's internal OutputBuffer: writes a deflate stream into a
 // byte array as RFC 1951 packs it. Bits fill each byte from its least significant bit up, a value's low bit
 // first; FlushBits pads to the next byte boundary with zeros; 16-bit values (a stored block's LEN/NLEN) are
-// written little-endian. The first commit's CopyEncoder writes stored blocks through it.
+// written little-endian. The game's CopyEncoder writes stored blocks through it.
 using System;
 
 namespace Unity.IO.Compression
