@@ -34,10 +34,6 @@ namespace UnityEngine
 
 		const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-		static partial void ResetRest();
-		static partial void EndFrameRest();
-		static partial void RegisterResourceRest(string path, Object asset);
-
 		// ================= host API
 
 		// Destroys every object at once (no callbacks run), stops every coroutine, sets time to 0 and
@@ -61,7 +57,18 @@ namespace UnityEngine
 				sSteps = 0;
 				Time.sTime = 0;
 			}
-			ResetRest();
+			// The rest of the engine: input, screen, scene, resources, quit flag, listener volume, GL/Gizmos,
+			// shaders; the prefs are read again from their file (a restart). Application's paths are kept.
+			Input.Reset();
+			Screen.Reset();
+			Application.Reset();
+			PlayerPrefs.Reset();
+			Resources.Reset();
+			SceneManagement.SceneManager.Reset();
+			AudioListener.Reset();
+			GL.Reset();
+			Gizmos.Reset();
+			Shader.Reset();
 		}
 
 		// Runs fixedSteps frames of 0.02 s each.
@@ -88,7 +95,7 @@ namespace UnityEngine
 		// What Resources.Load(path) finds.
 		public static void RegisterResource(string path, Object asset)
 		{
-			RegisterResourceRest(path, asset);
+			Resources.Register(path, asset);
 		}
 
 		// ================= frame loop
@@ -115,7 +122,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Snapshot())
 				if (IsRunning(mb) && mb.mStarted && mb.GetComponent<Camera>() is Camera camera && camera.enabled)
 					Call(mb, "OnPostRender");
-			EndFrameRest();
+			// Keys pressed down and touches last one step.
+			Input.EndFrame();
 			RunPendingDestroys();
 		}
 
