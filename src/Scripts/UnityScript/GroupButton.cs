@@ -148,7 +148,7 @@ public class GroupButton : MonoBehaviour
 	{
 		if(!isPress)
 		{
-			if(this.transform.localPosition.x > (float)mWidth * 0.5f)
+			if(this.transform.localPosition.x > mWidth * 0.5f)
 			{
 				iTween.MoveTo(this.gameObject, iTween.Hash("x", mWidth, "easeType", "easeInQuad", "islocal", true, "time", 0.2f));
 			}else if(mUnitCount > 0){
@@ -165,7 +165,7 @@ public class GroupButton : MonoBehaviour
 		{
 			return;
 		}
-		float scale = this.transform.localPosition.x / (float)mWidth;
+		float scale = this.transform.localPosition.x / mWidth;
         if (scale < 0.2f)
         {
             scale = 0;
