@@ -34,7 +34,7 @@ namespace Unity.IO.Compression
 
         private void WriteLenNLen(ushort len, OutputBuffer output)
         {
-            output.WriteUInt16((ushort)len);
+            output.WriteUInt16(len);
             ushort notLen = (ushort)~len;
             output.WriteUInt16(notLen);
         }
