@@ -297,14 +297,14 @@ public class SaveLoadManager : MonoBehaviour
         GP_Snapshot snapshot = result.Snapshot;
         GP_Snapshot Conflict = result.ConflictingSnapshot;
 
-        GP_Snapshot mfrist = snapshot;
+        GP_Snapshot latest = snapshot;
 
         if (snapshot.meta.LastModifiedTimestamp < Conflict.meta.LastModifiedTimestamp)
         {
-            mfrist = Conflict;
+            latest = Conflict;
         }
 
-        result.Resolve(mfrist);
+        result.Resolve(latest);
 
     }
 
