@@ -71,8 +71,8 @@ public class Parts : MonoBehaviour
 
     public bool isBuyed()
     {
-        string array = SaveLoadManager.getPartsSetInfo(getUniqueID());
-        if (array.Length > 1) return true;
+        string partsSetInfo = SaveLoadManager.getPartsSetInfo(getUniqueID());
+        if (partsSetInfo.Length > 1) return true;
         return false;
     }
 
