@@ -19,25 +19,25 @@ public class UnitSelectTrigger : MonoBehaviour
 
     void Start()
     {
-        CapsuleCollider parentCharger = transform.parent.GetComponent<CapsuleCollider>();
+        CapsuleCollider parentCollider = transform.parent.GetComponent<CapsuleCollider>();
 
         //런쳐는 로비에서만 보이도록 수정
         if (!SceneManager.GetActiveScene().name.ToLower().Contains("loby"))
         {
-            if (parentCharger != null)
-                parentCharger.enabled = true;
+            if (parentCollider != null)
+                parentCollider.enabled = true;
 
             Destroy(this.gameObject);
             return;
         }
 
-        if (parentCharger != null)
+        if (parentCollider != null)
         {
             CapsuleCollider collider = GetComponent<CapsuleCollider>();
-            collider.center = parentCharger.center;
-            collider.radius = parentCharger.radius;
-            collider.height = parentCharger.height;
-            parentCharger.enabled = false;
+            collider.center = parentCollider.center;
+            collider.radius = parentCollider.radius;
+            collider.height = parentCollider.height;
+            parentCollider.enabled = false;
         }
 
         mPartsControl = transform.parent.GetComponent<PartsControl>();
