@@ -41,12 +41,12 @@ public class UnitSkillLayout : MonoBehaviour
 
 	public void show(Transform unit)
 	{
-		Unit fUnit = unit.GetComponent<Unit>();
-		if(mUnit != fUnit)
+		Unit newUnit = unit.GetComponent<Unit>();
+		if(mUnit != newUnit)
 		{
 			InActive();
 		}
-		mUnit = fUnit;
+		mUnit = newUnit;
 
 		List<Skill> skillList = mUnit.unitValue.SkillList;
 		for(int i = 0; i < SkillButtonList.Count; i++)
