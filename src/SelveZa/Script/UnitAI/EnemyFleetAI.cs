@@ -114,8 +114,7 @@ public class EnemyFleetAI : MonoBehaviour {
 
     public float getPlayerTotalPower(int targetNumber)
     {
-        float power = EnemyMainAI.MainAI.getPlayerTotalPower(targetNumber);
-        return power;
+        return EnemyMainAI.MainAI.getPlayerTotalPower(targetNumber);
     }
 
     public Vector3 getTargetPosition(int targetNumber)
@@ -154,7 +153,7 @@ public class EnemyFleetAI : MonoBehaviour {
             if (arrivalRect.Contains(unit.search.Info.FixPosition))
             {
                 arrivalCount++;
-                if ((float)arrivalCount / (float)mUnitList.Count > arrivalRate)
+                if ((float)arrivalCount / mUnitList.Count > arrivalRate)
                 {
                     return true;
                 }
