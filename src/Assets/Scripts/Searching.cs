@@ -344,7 +344,7 @@ public class Searching : MonoBehaviour
 			UnitValue.ShipGrade targetGrade = each.GetComponent<UnitValue>().Grade;
 
 			// 런칭 뺀다.
-			if( (16 & (int)targetGrade) != (int)targetGrade )
+			if( ((int)UnitValue.ShipGrade.LAUNCHVEHICLE & (int)targetGrade) != (int)targetGrade )
 			{ continue; }
 			
 			if (InRangeUnitList[each] < distancePow )
