@@ -730,10 +730,10 @@ public class UnitValue : MonoBehaviour
 
         CurrentRemainRecoverTime = 0;
 
-        var isOk = Resources.Load<Transform>(defaultValue._DESTROYEFFECT);
-        if (isOk != null)
+        var destroyEffect = Resources.Load<Transform>(defaultValue._DESTROYEFFECT);
+        if (destroyEffect != null)
         {
-            DestroyEffect = isOk;
+            DestroyEffect = destroyEffect;
         }
 
         InitMoveType = (Movement.MOVE)defaultValue._INITMOVETYPE;
