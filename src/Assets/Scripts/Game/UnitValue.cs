@@ -1044,10 +1044,10 @@ public class UnitValue : MonoBehaviour
                 fillObject(current, typeof(FighterControlInfo), data, typeof(GoogleFu.FighterControlRow));
                 setBoneByString(ref current.FireBone, data._FIREBONE);
 
-                var hijack = typeof(GoogleFu.FighterControlRow).GetField("_FIGHTERUNIT");
-                if (hijack != null)
+                var fighterUnitField = typeof(GoogleFu.FighterControlRow).GetField("_FIGHTERUNIT");
+                if (fighterUnitField != null)
                 {
-                    setPrefabByString(ref current.FighterUnit, (string)hijack.GetValue(data));
+                    setPrefabByString(ref current.FighterUnit, (string)fighterUnitField.GetValue(data));
                 }
                 if (index >= FighterControlInfoList.Count)
                 {
