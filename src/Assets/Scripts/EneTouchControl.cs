@@ -61,10 +61,10 @@ public class EnemyTouchControl : MonoBehaviour {
                     if (tp != null) {
                         tp.setTargetEnemy(this.transform);
                     } else {
-                        Unit linUnit = SelectObj.GetComponent<Unit>();
-                        if (linUnit != null && linUnit.isSkillAvailable()) {
+                        Unit unit = SelectObj.GetComponent<Unit>();
+                        if (unit != null && unit.isSkillAvailable()) {
                             Vector3 pos = Camera.main.ScreenToWorldPoint(mMouseUpPos);
-                            linUnit.onFieldTab(new Vector3(pos.x, pos.y, 0));
+                            unit.onFieldTab(new Vector3(pos.x, pos.y, 0));
                         } else {
                             TouchControl touch = SelectObj.GetComponent<TouchControl>();
                             if (touch != null) {
