@@ -59,10 +59,10 @@ public class ResourceManager : MonoBehaviour
 
     public Vector3 getGatheringRandomPoint(Vector3 pos)
     {
-        GatheringPoint go = this.getGatheringPoint(pos);
-        if (go != null)
+        GatheringPoint gatheringPoint = this.getGatheringPoint(pos);
+        if (gatheringPoint != null)
         {
-            return go.getRandomWorkingPoint();
+            return gatheringPoint.getRandomWorkingPoint();
         }
         else
         {
