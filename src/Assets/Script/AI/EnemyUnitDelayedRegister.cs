@@ -5,8 +5,7 @@ public class EnemyUnitDelayedRegister : MonoBehaviour {
 	void FixedUpdate () {
         if(EnemyMainAI.MainAI != null)
         {
-            Unit tUnit = GetComponent<Unit>();
-            EnemyMainAI.MainAI.WaitingUnitList.Add(tUnit);
+            EnemyMainAI.MainAI.WaitingUnitList.Add(GetComponent<Unit>());
             Destroy(this);
         }
 	}
