@@ -132,11 +132,11 @@ public class ProximityWeapon : Weapons
                         }
                     }
 
-                    IEnumerable<Transform> parents = mUnit.search.InRangeUnitList
+                    IEnumerable<Transform> inScopeUnits = mUnit.search.InRangeUnitList
                         .Where(element => IsSplash && element.Value < SplashRange * SplashRange)
                         .Select(element => element.Key);
 
-                    foreach (Transform inScopeUnit in parents)
+                    foreach (Transform inScopeUnit in inScopeUnits)
                     {
                         if (inScopeUnit == null)
                         {
