@@ -85,13 +85,13 @@ public class NormalWeapon : Weapons
     public IEnumerator attack()
     {
         GameObject target = null;
-        bool mIsNeedCharging = true;
+        bool isNeedCharging = true;
         while (true)
         {
             // 사이클 사이에 딜레이를 준다.
-            if (mIsNeedCharging)
+            if (isNeedCharging)
             {
-                mIsNeedCharging = false;
+                isNeedCharging = false;
                 yield return new WaitForSeconds(BeforeDelay);
             }
 
@@ -241,7 +241,7 @@ public class NormalWeapon : Weapons
                     }
                 }
             }
-            mIsNeedCharging = true;
+            isNeedCharging = true;
         }
     }
 }
