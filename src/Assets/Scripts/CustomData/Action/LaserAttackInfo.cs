@@ -237,8 +237,6 @@ public class LaserAttackInfo : AttackInfo
             return false;
         }
 
-        bool result = (Vector3.Cross(ray.direction, targetPosition - ray.origin).sqrMagnitude <= SplashRangeSqrt + targetHullSize * targetHullSize);
-
-        return result;
+        return (Vector3.Cross(ray.direction, targetPosition - ray.origin).sqrMagnitude <= SplashRangeSqrt + targetHullSize * targetHullSize);
     }
 }
