@@ -24,11 +24,11 @@ public class LaserWeapon : Weapons {
 
     // 스플래시 적용 범위..
     public float SplashRange;
-    private float SplashRangeSqrt;
+    private float SplashRangeSqr;
 
     // Use this for initialization
     void Start () {
-        SplashRangeSqrt = SplashRange * SplashRange;
+        SplashRangeSqr = SplashRange * SplashRange;
         if (Init()) {
             StartCoroutine(attack());
         }
@@ -205,6 +205,6 @@ public class LaserWeapon : Weapons {
             return false;
         }
         // addition of squares is always faster than expensive square root operation.
-        return (Vector3.Cross(ray.direction, (targetPosition - ray.origin))).sqrMagnitude <= (SplashRangeSqrt + targetHullSize * targetHullSize);
+        return (Vector3.Cross(ray.direction, (targetPosition - ray.origin))).sqrMagnitude <= (SplashRangeSqr + targetHullSize * targetHullSize);
     }
 }

@@ -29,7 +29,7 @@ public class LaserAttackInfo : AttackInfo
     public bool IsTargetTrace = true; /// <summary> 타겟 추적 유무 </summary>
 
     public float SplashRange; /// <summary> 레이저의 스플래시 범위, 꽁무니에 달려 있는 각 유닛의 히트 박스와 판정 함. </summary>
-    private float SplashRangeSqrt; //제곱한 레이저의 스플래시 범위
+    private float SplashRangeSqr; //제곱한 레이저의 스플래시 범위
 
     #region 다형성 실행 함수
 
@@ -40,7 +40,7 @@ public class LaserAttackInfo : AttackInfo
     {
         Unit unit = attacker.GetComponent<Unit>();
         Transform thisAttackTarget = null;
-        SplashRangeSqrt = SplashRange * SplashRange;
+        SplashRangeSqr = SplashRange * SplashRange;
 
         while (attacker != null) /// <summary> 공격자가 DestroyRoutine 에 의해 파괴됬으낀 </summary>
         {
@@ -237,6 +237,6 @@ public class LaserAttackInfo : AttackInfo
             return false;
         }
 
-        return (Vector3.Cross(ray.direction, targetPosition - ray.origin).sqrMagnitude <= SplashRangeSqrt + targetHullSize * targetHullSize);
+        return (Vector3.Cross(ray.direction, targetPosition - ray.origin).sqrMagnitude <= SplashRangeSqr + targetHullSize * targetHullSize);
     }
 }
